@@ -163,7 +163,7 @@ namespace UnityEngine
     }
 
     public partial class Texture : Object { public int width, height; }
-    public partial class Texture2D : Texture { public Texture2D(int w, int h) { width = w; height = h; } }
+    public partial class Texture2D : Texture { public Texture2D(int w, int h) { width = w; height = h; } public bool LoadImage(byte[] data) { return data.Length > 0; } }
     public partial class Sprite : Object
     {
         public Texture2D texture;
