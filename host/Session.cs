@@ -113,7 +113,7 @@ namespace Host
         static GameObject Find(string name)
         {
             var active = Engine.Objects.Where(o => o.activeInHierarchy && o.name != null).ToList();
-            var found = active.Where(o => o.name == name || PathOf(o).EndsWith("/" + name)).ToList();
+            var found = active.Where(o => o.name == name || ("/" + PathOf(o)).EndsWith("/" + name)).ToList();
             if (found.Count == 0) throw new HostError("no object " + name + " on screen");
             return found.FirstOrDefault(o => o.collider != null && o.collider.enabled) ?? found[0];
         }

@@ -62,7 +62,7 @@ namespace EngineHost
         {
             if (!prefabBuilders.ContainsKey(name)) return null;
             GameObject p;
-            if (!prefabs.TryGetValue(name, out p)) { p = new GameObject(name, true); p.prefabKey = name; prefabs[name] = p; }
+            if (!prefabs.TryGetValue(name, out p)) { p = new GameObject(Path.GetFileName(name), true); p.prefabKey = name; prefabs[name] = p; }
             return p;
         }
 
@@ -146,6 +146,7 @@ namespace EngineHost
             var m = Method(c.GetType(), name);
             if (m == null) return false;
             var ps = m.GetParameters();
+            if (ps.Length == 1 && arg != null && !ps[0].ParameterType.IsInstanceOfType(arg)) { Debug.LogError(name + " takes no " + arg.GetType().Name); return true; }
             object[] args = ps.Length == 0 ? null : new object[] { withArg || arg != null ? arg : (ps[0].HasDefaultValue ? ps[0].DefaultValue : null) };
             object result;
             try { result = m.Invoke(c, args); }

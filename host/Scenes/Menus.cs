@@ -109,9 +109,6 @@ namespace Host
             var group = Go("GameModeGroup", root);
             f.GameModeGroup = Group(group, root, "GameModeChange",
                 Toggle<tk2dUIToggleButton>("untimed", group, -100), Toggle<tk2dUIToggleButton>("timed", group), Toggle<tk2dUIToggleButton>("challenge", group, 100));
-            Text("untimedlabel", group.transform.Find("untimed").gameObject, "untimed");
-            Text("timedlabel", group.transform.Find("timed").gameObject, "timed");
-            Text("challengelabel", group.transform.Find("challenge").gameObject, "challenge");
             Button("btOk", root, root, "Ok", -100, -200);
             f.btCancel = HoverButton("btCancel", root, root, "Cancel", 100, -200);
             root.SetActive(false);

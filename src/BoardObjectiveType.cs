@@ -1,0 +1,16 @@
+// Stands in for the game's missing BoardObjectiveType enum: which BoardObjectives goal an editor widget shows.
+public enum BoardObjectiveType
+{
+    Token1,
+    Token2,
+    Token3,
+    Token4,
+    Token5,
+    SpecialToken1,
+    SpecialToken2,
+    SpecialToken3,
+    SpecialToken4,
+    SpecialToken5,
+    Butterfly,
+    Seed
+}

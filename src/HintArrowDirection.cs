@@ -1,0 +1,8 @@
+// Stands in for the game's missing HintArrowDirection enum.
+public enum HintArrowDirection
+{
+    Left,
+    Right,
+    Up,
+    Down
+}

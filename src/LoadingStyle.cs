@@ -1,0 +1,5 @@
+// Stands in for the game's missing LoadingStyle enum.
+public enum LoadingStyle
+{
+    ScreenLoading
+}

@@ -1,0 +1,13 @@
+// Stands in for the game's missing TipoToken enum: the kinds of board pieces.
+public enum TipoToken
+{
+    Token,
+    Bomb,
+    SuperBomb,
+    Joker,
+    Butterfly,
+    Seed,
+    Earth,
+    Box,
+    Rock
+}
