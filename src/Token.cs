@@ -49,7 +49,6 @@ public class Token : MonoBehaviour
         LeanTween.cancel(gameObject);
         TokenList.Remove(this);
         if (Anexasdoem != null && Anexasdoem.Token == this) Anexasdoem.Token = null;
-        Anexasdoem = null;
         if (Board.board != null && Board.board.TokenEmFoco == this) Board.board.TokenEmFoco = null;
     }
 
@@ -122,7 +121,7 @@ public class Token : MonoBehaviour
 
     bool Parado()
     {
-        return NaPosicaoAnexado() && TempoParado >= 0 && !Blocked && TrocaVolta == null;
+        return NaPosicaoAnexado() && TempoParado >= 0 && !Blocked && TrocaVolta == null && TremeTickCount <= 0;
     }
 
     public Vector3 PosicaoAnexado()
@@ -265,8 +264,9 @@ public class Token : MonoBehaviour
 
     void TentaTroca(Token _outro)
     {
-        if (!PodeFocar(true) || !_outro.PodeFocar(true)) return;
         Board b = Board.board;
+        if (!PodeFocar(true) || !_outro.PodeFocar(true)) return;
+        if (Main.main.player.GameMode == GameMode.gmChallenge && b.Statistics.Movements >= b.Info.MovementsLimit) return;
         b.HintTickCount = 0;
 
         Token joker = Info.TipoToken == TipoToken.Joker && _outro.Combinavel() ? this : _outro.Info.TipoToken == TipoToken.Joker && Combinavel() ? _outro : null;
@@ -516,7 +516,6 @@ public class Token : MonoBehaviour
                         .SetToken(transform.position, tab, false, 0.3f + 0.1f * Mathf.Max(Mathf.Abs(dc), Mathf.Abs(dl)));
                 }
         }
-        PoweredBomb = false;
     }
 
     BoardObjective Objetivo()

@@ -23,7 +23,7 @@ namespace EngineHost
         internal static List<CoroutineState> coroutines = new List<CoroutineState>();
         static List<InvokeState> invokes = new List<InvokeState>();
         static HashSet<(Collider, Collider)> overlaps = new HashSet<(Collider, Collider)>();
-        static string pendingScene; static bool pendingAdditive; static AsyncOperation pendingAsync;
+        static string pendingScene; static bool pendingAdditive;
         internal static List<AsyncOperation> asyncOps = new List<AsyncOperation>();
         static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
 
@@ -44,7 +44,7 @@ namespace EngineHost
             }
             OnFrame = null; scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear(); objects.Clear(); pendingActivation.Clear();
             suspended = 0; pendingDestroy.Clear(); coroutines.Clear(); invokes.Clear(); overlaps.Clear(); asyncOps.Clear();
-            pendingScene = null; pendingAsync = null; QuitRequested = false; MissingScene = null; LogLines.Clear(); LogFile = null;
+            pendingScene = null; QuitRequested = false; MissingScene = null; LogLines.Clear(); LogFile = null;
             Time.Reset(); UnityEngine.Input.Reset(); Application.Reset(); UnityEngine.Random.seed = 0; Debug.isDebugBuild = false;
         }
 
