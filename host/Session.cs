@@ -121,7 +121,7 @@ namespace Host
         static GameObject Clickable(string name)
         {
             var go = Find(name);
-            if (go.collider == null || !go.collider.enabled) throw new HostError(name + " can't be clicked now");
+            if (go.collider == null || !go.collider.enabled || !OnScreen(go)) throw new HostError(name + " can't be clicked now");
             return go;
         }
 
@@ -173,7 +173,7 @@ namespace Host
             var dialogs = Utils.ModalDialogs.Where(d => d != null).Reverse().Select(d => d.name).ToList();
             if (dialogs.Count > 0) Say("dialogs: " + string.Join(", ", dialogs));
             var texts = new List<string>();
-            foreach (var go in Engine.Objects.Where(o => o.activeInHierarchy && Visible(o)))
+            foreach (var go in Engine.Objects.Where(o => o.activeInHierarchy && Visible(o) && OnScreen(o)))
             {
                 foreach (var t in go.GetComponents<TMPro.TextMeshPro>())
                     if (t.enabled && t.color.a > 0.01f && !string.IsNullOrEmpty(t.text))
@@ -183,7 +183,7 @@ namespace Host
                 foreach (var t in go.GetComponents<tk2dUITextInput>()) texts.Add(go.name + ": [" + t.Text + "]");
             }
             if (texts.Count > 0) Say("texts: " + string.Join(" | ", texts.Select(t => t.Replace("\n", " "))));
-            var clickable = Engine.Objects.Where(o => o.activeInHierarchy && o.collider != null && o.collider.enabled && o.GetComponent<BoardTab>() == null && o.GetComponent<Token>() == null).ToList();
+            var clickable = Engine.Objects.Where(o => o.activeInHierarchy && o.collider != null && o.collider.enabled && OnScreen(o) && o.GetComponent<BoardTab>() == null && o.GetComponent<Token>() == null).ToList();
             var names = clickable.Select(o => clickable.Count(c => c.name == o.name) > 1 && o.transform.parent != null ? o.transform.parent.name + "/" + o.name : o.name).Distinct();
             Say("clickable: " + string.Join(" ", names));
             BoardView.Look(Say);
@@ -191,10 +191,17 @@ namespace Host
 
         static bool Visible(GameObject go)
         {
-            for (var t = go.transform; t != null; t = t.parent)
-                if (t.localScale.x == 0 || t.localScale.y == 0) return false;
             var r = go.renderer;
             return r == null || r.enabled;
+        }
+
+        /// <summary>Inside the 1920x1080 screen (with a margin) and not scaled to nothing.</summary>
+        static bool OnScreen(GameObject go)
+        {
+            for (var t = go.transform; t != null; t = t.parent)
+                if (t.localScale.x == 0 || t.localScale.y == 0) return false;
+            var p = go.transform.position;
+            return Math.Abs(p.x) <= 1000 && Math.Abs(p.y) <= 700;
         }
 
         // ---------- board shortcuts ----------

@@ -111,6 +111,7 @@ public class Board : MonoBehaviour
 
     private void Update()
     {
+        ControlRotation();
         LastMovimentTickCount += Time.deltaTime;
 
         if (isPlaying())

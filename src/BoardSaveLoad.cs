@@ -142,6 +142,7 @@ public class BoardSaveLoad
             var _tab = Board.board.Tabs[_tabSave.Coluna, _tabSave.Linha];
             _tabSave.Load(_tab);
         }
+        Board.board.CreateBorders();
 
         Board.board.LoadBackground();
     }

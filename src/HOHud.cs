@@ -198,8 +198,9 @@ public class HOHud : MonoBehaviour
     public void Hint()
     {
         HintTime = 0;
-        // Always takes the hint from the first group only.
-        HOItem hoItem = Groups[0].ItemHint();
+        // The hint comes from the first group that still has an item to find.
+        HOItem hoItem = null;
+        foreach (HOGroup group in Groups) if ((hoItem = group.ItemHint()) != null) break;
         // The butterfly starts off to the left, flies to the item in 4 s, then shrinks away over 2
         // s.
         ButterFly.transform.position = new Vector3(-750, 40, 0);

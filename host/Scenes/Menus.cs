@@ -47,10 +47,10 @@ namespace Host
             {
                 MainObject(); MainCamera();
                 var c = Add<Credits>(Go("Credits"));
-                c.MinY = -800; c.MaxY = 800; c.CreditsTime = 30;
+                c.MinY = -600; c.MaxY = 1000; c.CreditsTime = 30;
                 c.Scroll = Go("Scroll", c.gameObject);
                 Sprite("credits", c.Scroll);
-                c.LabelVersion = Text("LabelVersion", c.Scroll, "", 0, -100);
+                c.LabelVersion = Text("LabelVersion", c.Scroll);
             });
         }
 
