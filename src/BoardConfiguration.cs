@@ -1,4 +1,4 @@
-// Stands in for the game's missing BoardConfiguration (serialized, no members are called).
+// Level configuration kept in the level file; no members are called.
 using System;
 
 [Serializable]

@@ -1,4 +1,4 @@
-// Stands in for the game's missing BoardEditor: the level editor scene's controller.
+// The level editor scene's controller.
 using System.IO;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stands in for the game's missing BoardInfo: a level's settings, kept in the level file.
+// A level's settings, kept in the level file.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;

@@ -1,4 +1,4 @@
-// Stands in for the game's missing BoardObjective: one level goal and its progress.
+// One level goal and its progress.
 using System;
 using Newtonsoft.Json;
 

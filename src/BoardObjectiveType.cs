@@ -1,4 +1,4 @@
-// Stands in for the game's missing BoardObjectiveType enum: which BoardObjectives goal an editor widget shows.
+// Which BoardObjectives goal an editor widget shows.
 public enum BoardObjectiveType
 {
     Token1,

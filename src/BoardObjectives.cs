@@ -1,4 +1,4 @@
-// Stands in for the game's missing BoardObjectives: the goals of a level.
+// The goals of a level.
 using System;
 using System.Collections.Generic;
 

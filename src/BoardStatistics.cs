@@ -1,4 +1,4 @@
-// Stands in for the game's missing BoardStatistics: what the player did in the current level.
+// What the player did in the current level.
 using UnityEngine;
 
 public class BoardStatistics

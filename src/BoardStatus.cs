@@ -1,4 +1,4 @@
-// Stands in for the game's missing BoardStatus enum: the board's play state.
+// The board's play state.
 public enum BoardStatus
 {
     bsShowing,

@@ -1,4 +1,4 @@
-// Stands in for the game's missing BuyItemButton: one garden spot and the items it can hold.
+// One garden spot and the items it can hold.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stands in for the game's missing BuyItemButtons: the garden's scrolling strip of shop spots.
+// The garden's scrolling strip of shop spots.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -23,6 +23,10 @@ public class BuyItemButtons : MonoBehaviour
 
     void Start()
     {
+        if (btLeft)
+            btLeft.GetComponent<tk2dUIItem>().OnClick += () => MoveLeft(true);
+        if (btRight)
+            btRight.GetComponent<tk2dUIItem>().OnClick += () => MoveRight(true);
         ShowHideButtons();
     }
 

@@ -1,4 +1,4 @@
-// Stands in for the game's missing GameMode enum (formGameMode indexes it).
+// The game modes, in the order formGameMode indexes them.
 public enum GameMode
 {
     gmUntimed = 0,

@@ -1,4 +1,4 @@
-// Stands in for the game's missing HOReward component (no members are called).
+// A component marking a hidden-object reward; no members are called.
 using UnityEngine;
 
 public class HOReward : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stands in for the game's missing HintArrowDirection enum.
+// Where a hint arrow points.
 public enum HintArrowDirection
 {
     Left,

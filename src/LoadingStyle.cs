@@ -1,4 +1,4 @@
-// Stands in for the game's missing LoadingStyle enum.
+// How a scene load is shown.
 public enum LoadingStyle
 {
     ScreenLoading

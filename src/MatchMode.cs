@@ -1,4 +1,4 @@
-// Stands in for the game's missing MatchMode enum: how the player makes matches.
+// How the player makes matches.
 public enum MatchMode
 {
     mmSwap,

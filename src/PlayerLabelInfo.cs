@@ -1,4 +1,4 @@
-// Stands in for the game's missing PlayerLabelInfo enum: what a PlayerLabel shows.
+// What a PlayerLabel shows.
 public enum PlayerLabelInfo
 {
     Level,

@@ -1,4 +1,4 @@
-// Stands in for the game's missing RotatingStatus enum: the board rotation in progress.
+// The board rotation in progress.
 public enum RotatingStatus
 {
     NoRotate,

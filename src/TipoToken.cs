@@ -1,4 +1,4 @@
-// Stands in for the game's missing TipoToken enum: the kinds of board pieces.
+// The kinds of board pieces.
 public enum TipoToken
 {
     Token,

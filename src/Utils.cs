@@ -114,9 +114,11 @@ public static class Utils
 				}
 				LeanTween.move (dialog, new Vector3 (dialog.transform.position.x, dialog.transform.position.y - 1000, dialog.transform.position.z), 0.5f).setEase (LeanTweenType.easeInExpo);
 				SoundManager.PlaySFX (SoundManager.Load ("sfx-frame-show"));
-				// Deactivating waits for the 0.5 s slide-out to finish.
+				// Deactivating waits for the 0.5 s slide-out to finish, unless the dialog was shown
+				// again meanwhile.
 				yield return new WaitForSeconds (0.5f);
-				dialog.SetActive (false);
+				if (!ModalDialogs.Contains (dialog))
+						dialog.SetActive (false);
 		}
 
 		public static float PingPong (float aValue, float aMin, float aMax)

@@ -51,9 +51,7 @@ namespace Host
             var strip = Add<BuyItemButtons>(Go("BuyItemButtons", gGo, 0, -300));
             strip.StartX = -300;
             strip.btLeft = Button("btLeft", gGo, null, null, -450, -300).gameObject;
-            strip.btLeft.GetComponent<tk2dUIItem>().OnClick += () => strip.MoveLeft(true);
             strip.btRight = Button("btRight", gGo, null, null, 450, -300).gameObject;
-            strip.btRight.GetComponent<tk2dUIItem>().OnClick += () => strip.MoveRight(true);
             var buttons = new BuyItemButton[GardenSpots.Length];
             for (int i = 0; i < GardenSpots.Length; i++)
             {
