@@ -85,6 +85,11 @@ namespace Host
                     else { var go = Clickable(a[0]); Press(go); Release(go, go); }
                     break;
                 case "drag": Drag(Clickable(a[0]), Clickable(a[1])); break;
+                case "tab":
+                    var tab = Board.board == null ? null : Board.board.Tabs[int.Parse(a[0]), int.Parse(a[1])];
+                    if (tab == null) throw new HostError("no tab at " + a[0] + "," + a[1]);
+                    Press(tab.gameObject); Release(tab.gameObject, tab.gameObject);
+                    break;
                 case "swap": Swap(int.Parse(a[0]), int.Parse(a[1]), a[2]); break;
                 case "drop": Drop(int.Parse(a[0]), int.Parse(a[1]), int.Parse(a[2])); break;
                 case "type":
@@ -103,7 +108,7 @@ namespace Host
                     Frames((int)Math.Round(float.Parse(a[0], CultureInfo.InvariantCulture) / Time.Step));
                     break;
                 case "quit": Ended = true; break;
-                default: throw new HostError("unknown command " + verb + " (look, click, drag, swap, drop, type, key, hold, release, wait, quit)");
+                default: throw new HostError("unknown command " + verb + " (look, click, drag, tab, swap, drop, type, key, hold, release, wait, quit)");
             }
         }
 

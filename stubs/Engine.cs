@@ -192,7 +192,7 @@ namespace EngineHost
                 foreach (var go in objects.ToArray())
                     if (go != null && go.transform._parent == null && !go.dontDestroy) DestroyNow(go);
             MissingScene = null;
-            Application.loadedLevelName = name;
+            if (!additive) Application.loadedLevelName = name;
             Action build;
             if (!scenes.TryGetValue(name, out build)) { MissingScene = name; return; }
             Build(build);
@@ -279,14 +279,20 @@ namespace EngineHost
             foreach (var b in live) if (Alive(b) && b.started) Call(b, "LateUpdate");
             if (OnFrame != null) OnFrame();
             foreach (var op in asyncOps.ToArray()) op.Tick();
-            foreach (var d in pendingDestroy.ToArray())
-                if (d.time <= Time.time + 0.0001f) { pendingDestroy.Remove(d); DestroyNow(d.obj); }
+            DestroyDue();
             if (pendingScene != null)
             {
                 string s = pendingScene; pendingScene = null;
                 LoadScene(s, pendingAdditive);
             }
+            DestroyDue();
             UnityEngine.Input.EndFrame();
+        }
+
+        static void DestroyDue()
+        {
+            foreach (var d in pendingDestroy.ToArray())
+                if (d.time <= Time.time + 0.0001f) { pendingDestroy.Remove(d); DestroyNow(d.obj); }
         }
 
         internal static void SceneFromAsync(AsyncOperation op)

@@ -129,7 +129,7 @@ namespace Tests
             Assert.Contains("== scene memory1", g.Look());
             g = Run("'Level':11," + Told, extra: ",'UnlockedGame':false");
             g.Do("click btPlay", "wait 2");
-            Assert.Contains("== scene purchase", g.Look());
+            Assert.Contains("btBuy", g.Look());
         }
 
         [Fact]
