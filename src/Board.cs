@@ -212,6 +212,7 @@ public class Board : MonoBehaviour
         SoundManager.PlaySFX("sfx_trumpet", false, 3.5f);
 
         Utils.ShowDialog(LevelInterface.instance.formLevelCompleted, 3.5f);
+        Log.instance.LogLevel();
 
         if (Debug.isDebugBuild)
         {
@@ -947,6 +948,7 @@ public class Board : MonoBehaviour
 
     internal void RotateLeft()
     {
+        if (!PodeRotacionar()) return;
         SoundManager.PlaySFX(SoundManager.Load("sfx-frame-show"));
         desiredRotation = new Vector3(currentRotation.x, currentRotation.y, currentRotation.z - 90);
         Rotating = RotatingStatus.RotateLeft;
@@ -954,6 +956,7 @@ public class Board : MonoBehaviour
 
     internal void RotateRight()
     {
+        if (!PodeRotacionar()) return;
         SoundManager.PlaySFX(SoundManager.Load("sfx-frame-show"));
         desiredRotation = new Vector3(currentRotation.x, currentRotation.y, currentRotation.z + 90);
         Rotating = RotatingStatus.RotateRight;
