@@ -17,12 +17,6 @@ public class BoardEditor : MonoBehaviour
         get { return Application.persistentDataPath + "/levels/"; }
     }
 
-    internal static void ResetForHost()
-    {
-        instance = null;
-        Running = false;
-    }
-
     void Awake()
     {
         instance = this;
@@ -127,11 +121,5 @@ public class BoardEditor : MonoBehaviour
         SaveOk();
         Main.main.player.Level = Board.board.Info.Level;
         Application.LoadLevel("level");
-    }
-
-    public void Exit()
-    {
-        Running = false;
-        Application.LoadLevel("mainmenu");
     }
 }

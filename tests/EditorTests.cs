@@ -76,7 +76,7 @@ namespace Tests
             g.Do("click token1", "click btObjectives", "wait 1", "click btPlusSeed", "click btClose", "wait 1", "click btSave", "wait 1", "click 5", "wait 1");
             Assert.Contains("\"Level\":5", g.File("levels/5.txt"));
             g.Do("click token1", "click btNew", "click btLoad", "wait 1");
-            Assert.Contains("clickable: token1 token2 token3 token4 token5 token15 token16 token17 token18 btNew btLoad btSave btObjectives btPlay btExit 5 btCancel", g.Look());
+            Assert.Contains("clickable: token1 token2 token3 token4 token5 token15 token16 token17 token18 btNew btLoad btSave btObjectives btPlay 5 btCancel", g.Look());
             g.Do("click 5", "wait 1", "click btObjectives", "wait 1");
             var screen = g.Look();
             Assert.Contains(" 2      ##   ..   ##\n", screen);

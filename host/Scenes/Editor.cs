@@ -42,7 +42,6 @@ namespace Host
             Button("btSave", eGo, eGo, "ShowSave", -900, 100);
             Button("btObjectives", eGo, eGo, "ShowObjectives", -900, 0);
             Button("btPlay", eGo, eGo, "Play", -900, -100);
-            Button("btExit", eGo, eGo, "Exit", -900, -300);
 
             editor.formLoad = Add<EditorLoadLevel>(Dialog("formLoad"));
             editor.formLoad.Buttons = LevelButtons(editor.formLoad.gameObject, "LoadLevel");
