@@ -108,7 +108,9 @@ namespace Tests
         [Fact]
         public void JackAndTheKingSpeakInTheCodesOrderOnceEach()
         {
-            var g = Run("'Level':2,'Gold':100,'Messages':{'IntroGame':true,'garden1':true}");
+            var g = Run("'Level':2,'Gold':100,'Messages':{'IntroGame':true}");
+            Assert.Contains("Welcome to the Queen's garden!", g.Look());
+            g.Do("click btOk", "wait 1.5");
             Assert.Contains("Now use your gold", g.Look());
             g.Do("click btOk", "wait 2", "click Spot1", "wait 1", "click btRoses", "wait 4");
             Assert.Contains("dialogs: formKing", g.Look());

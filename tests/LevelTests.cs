@@ -223,6 +223,16 @@ namespace Tests
         }
 
         [Fact]
+        public void TheBoardDoesNotTurnWhileTokensFall()
+        {
+            var g = Painted("||.121");
+            g.Do("wait 1", "swap 4 3 left", "wait 0.5", "click btRotateLeft", "wait 3");
+            var s = g.Look();
+            Assert.Equal("1 2 1", Row(s, 2, 1, 3));
+            Assert.Equal("3 4 3", Row(s, 3, 1, 3));
+        }
+
+        [Fact]
         public void TheMenuOpensTheOptionsAndRestartsTheLevel()
         {
             var g = Run();

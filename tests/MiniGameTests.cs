@@ -66,6 +66,18 @@ namespace Tests
         }
 
         [Fact]
+        public void HiddenObjects_OnceTheFirstGroupIsFoundTheHintGoesToTheNextGroup()
+        {
+            var g = Start("ho1", 6);
+            Do(g, "wait 2|click btOk|wait 2.5|click flower1|click flower2|click flower3|wait 60|click btHint|wait 4.1");
+            var hud = g.Static("HOHud", "instance");
+            var fly = F(F(F(hud, "ButterFly"), "transform"), "position");
+            var butterfly = F(F(((System.Collections.IList)F(hud, "HOItems"))[3], "transform"), "position");
+            Assert.Equal("butterfly1", F(((System.Collections.IList)F(hud, "HOItems"))[3], "name"));
+            Assert.Equal(F(butterfly, "x"), F(fly, "x"));
+        }
+
+        [Fact]
         public void HiddenObjects_PowersToFill_SecondPanelFillsTheClickedPowerWithoutGold()
         {
             var g = Start("ho1", 6, 20);
