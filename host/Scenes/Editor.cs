@@ -18,15 +18,7 @@ namespace Host
         {
             MainObject(); MainCamera();
 
-            var bGo = Go("Board");
-            var board = Add<Board>(bGo);
-            board.EditorMode = true;
-            board.Info = new BoardInfo();
-            board.Configuration = new BoardConfiguration();
-            board.BoardCamera = Add<Camera>(Go("BoardCamera"));
-            var bkCam = Go("CameraBackground");
-            Add<Camera>(bkCam);
-            board.CameraBackground = Add<tk2dCamera>(bkCam);
+            var board = BoardObject(true);
 
             var eGo = Go("BoardEditor", null, 450, 0);
             var editor = board.Editor = Add<BoardEditor>(eGo);

@@ -80,14 +80,8 @@ namespace Host
             }
 
             // the board comes before Level: its Start empties the token list that Level's Start fills
-            var bGo = Go("Board");
-            var board = Add<Board>(bGo);
-            board.Info = new BoardInfo();
-            board.Configuration = new BoardConfiguration();
-            board.BoardCamera = Add<Camera>(Go("BoardCamera"));
-            var bkCam = Go("CameraBackground");
-            Add<Camera>(bkCam);
-            board.CameraBackground = Add<tk2dCamera>(bkCam);
+            var board = BoardObject();
+            var bGo = board.gameObject;
 
             var lGo = Go("Level");
             var level = Add<Level>(lGo);
@@ -235,6 +229,20 @@ namespace Host
             s.Dialog = Add<tk2dSlicedSprite>(Go("Dialog", form));
             s.Label = Text("Label", s.Dialog.gameObject);
             return s;
+        }
+
+        /// <summary>The board with its settings and cameras, as the level and the editor hold it.</summary>
+        static Board BoardObject(bool editorMode = false)
+        {
+            var board = Add<Board>(Go("Board"));
+            board.EditorMode = editorMode;
+            board.Info = new BoardInfo();
+            board.Configuration = new BoardConfiguration();
+            board.BoardCamera = Add<Camera>(Go("BoardCamera"));
+            var bkCam = Go("CameraBackground");
+            Add<Camera>(bkCam);
+            board.CameraBackground = Add<tk2dCamera>(bkCam);
+            return board;
         }
     }
 }
