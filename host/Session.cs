@@ -98,6 +98,12 @@ namespace Host
                     input.SimulateType(string.Join(" ", a.Skip(1)));
                     Frames(1);
                     break;
+                case "slide":
+                    var bar = Find(a[0]).GetComponent<tk2dUIScrollbar>();
+                    if (bar == null) throw new HostError(a[0] + " is not a slider");
+                    bar.Value = float.Parse(a[1], CultureInfo.InvariantCulture);
+                    Frames(1);
+                    break;
                 case "key":
                     UnityEngine.Input.SetKey(a[0], true); Frames(1);
                     UnityEngine.Input.SetKey(a[0], false); Frames(1);
@@ -108,7 +114,7 @@ namespace Host
                     Frames((int)Math.Round(float.Parse(a[0], CultureInfo.InvariantCulture) / Time.Step));
                     break;
                 case "quit": Ended = true; break;
-                default: throw new HostError("unknown command " + verb + " (look, click, drag, tab, swap, drop, type, key, hold, release, wait, quit)");
+                default: throw new HostError("unknown command " + verb + " (look, click, drag, tab, swap, drop, type, slide, key, hold, release, wait, quit)");
             }
         }
 

@@ -73,10 +73,11 @@ namespace Tests
             var g = WithPlayer("Ann");
             g.Do("click btOptions", "wait 1", "click French", "wait 0.1");
             Assert.Contains("Bienvenue, Ann !", g.Look());
-            g.Do("click cbShowHelp", "click btCancel", "wait 1");
+            g.Do("click cbShowHelp", "slide MusicVolume 0.2", "click btCancel", "wait 1");
             Assert.Contains("Welcome, Ann!", g.Look());
-            g.Do("click btOptions", "wait 1", "click German", "click cbShowHelp", "click btOk", "wait 1");
+            g.Do("click btOptions", "wait 1", "click German", "click cbShowHelp", "slide SfxSliderButton 0.3", "click cbFullScreen", "click cbCustomCursor", "click btOk", "wait 1");
             var save = g.File("save.sav");
+            Assert.Contains("\"CustomCursor\":false,\"FullScreen\":false,\"MusicVolume\":0.7,\"SfxVolume\":0.3", save);
             Assert.Contains("\"GameLanguage\":\"German (Standard)\"", save);
             Assert.Contains("\"ShowHelp\":false", save);
         }
