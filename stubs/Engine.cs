@@ -33,7 +33,6 @@ namespace EngineHost
         public static string LogFile;
         public static List<string> LogLines = new List<string>();
         public static IEnumerable<GameObject> Objects { get { return objects.Where(o => o != null); } }
-        public static IEnumerable<string> SceneNames { get { return scenes.Keys; } }
 
         public static void Reset()
         {
@@ -244,16 +243,6 @@ namespace EngineHost
             invokes.Add(new InvokeState { owner = owner, method = method, time = Time.time + delay, repeat = repeat });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == owner && (method == null || i.method == method));
-        }
-
         // ---------- the frame ----------
         public static void Frame()
         {
@@ -298,7 +287,7 @@ namespace EngineHost
         internal static void SceneFromAsync(AsyncOperation op)
         {
             asyncOps.Remove(op);
-            LoadScene(op.scene, op.additive);
+            LoadScene(op.scene);
             op.isDone = true;
             op.progress = 1f;
         }

@@ -11,25 +11,14 @@ public class tk2dSpriteDefinition
 [RequireComponent(typeof(MeshRenderer))]
 public class tk2dBaseSprite : MonoBehaviour
 {
-    static readonly List<string> spriteNames = new List<string>();
     readonly tk2dSpriteDefinition current = new tk2dSpriteDefinition { name = "" };
     public Color color = Color.white;
     public Vector3 scale = Vector3.one;
     public int SortingOrder;
 
     public tk2dSpriteDefinition CurrentSprite { get { return current; } }
-    public int spriteId { get { return SpriteId(current.name); } set { SetSprite(value); } }
 
-    static int SpriteId(string name)
-    {
-        int id = spriteNames.IndexOf(name);
-        if (id < 0) { spriteNames.Add(name); id = spriteNames.Count - 1; }
-        return id;
-    }
-
-    internal static void ResetForHost() { spriteNames.Clear(); }
     public void SetSprite(string spriteName) { current.name = spriteName; }
-    public void SetSprite(int newSpriteId) { current.name = spriteNames[newSpriteId]; }
 }
 
 public class tk2dSprite : tk2dBaseSprite { }
@@ -46,8 +35,7 @@ public class tk2dSlicedSprite : tk2dBaseSprite
 
 public class tk2dRadialSprite : tk2dBaseSprite
 {
-    public float Value { get; private set; }
-    public void SetValue(float value) { Value = value; }
+    public void SetValue(float value) { }
 }
 
 [RequireComponent(typeof(MeshRenderer))]

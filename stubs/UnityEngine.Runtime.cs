@@ -42,12 +42,9 @@ namespace UnityEngine
         }
         static string Name(KeyCode k) { return k.ToString().ToLowerInvariant(); }
         public static bool GetMouseButton(int b) { return b == 0 && mouse; }
-        public static bool GetMouseButtonDown(int b) { return b == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int b) { return b == 0 && mouseUp; }
         public static bool GetKey(string k) { return keys.Contains(k.ToLowerInvariant()); }
         public static bool GetKey(KeyCode k) { return GetKey(Name(k)); }
-        public static bool GetKeyDown(string k) { return keysDown.Contains(k.ToLowerInvariant()); }
-        public static bool GetKeyDown(KeyCode k) { return GetKeyDown(Name(k)); }
         public static bool GetKeyUp(string k) { return keysUp.Contains(k.ToLowerInvariant()); }
         public static bool GetKeyUp(KeyCode k) { return GetKeyUp(Name(k)); }
         public static bool anyKey { get { return keys.Count > 0 || mouse; } }
@@ -58,8 +55,6 @@ namespace UnityEngine
     {
         public static bool isDebugBuild;
         public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Engine.Log("Warning: " + message); }
         public static void LogError(object message) { Engine.Log("Error: " + message); }
         public static void LogException(Exception e) { Engine.Log("Exception: " + e); }
     }
@@ -70,33 +65,27 @@ namespace UnityEngine
         public static RuntimePlatform platform = RuntimePlatform.WindowsPlayer;
         public static string persistentDataPath = ".";
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static int targetFrameRate;
         public static bool runInBackground;
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor; } }
         internal static void Reset() { loadedLevelName = null; platform = RuntimePlatform.WindowsPlayer; persistentDataPath = "."; }
         public static void LoadLevel(string name) { Engine.RequestScene(name, false); }
         public static void LoadLevelAdditive(string name) { Engine.RequestScene(name, true); }
         public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation { scene = name }; Engine.asyncOps.Add(op); return op; }
-        public static AsyncOperation LoadLevelAdditiveAsync(string name) { var op = LoadLevelAsync(name); op.additive = true; return op; }
         public static void Quit() { Engine.QuitRequested = true; }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
     public partial class YieldInstruction { }
     public sealed partial class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed partial class WaitForEndOfFrame : YieldInstruction { }
-    public sealed partial class WaitForFixedUpdate : YieldInstruction { }
     public sealed partial class Coroutine : YieldInstruction { internal bool done; }
 
     public partial class AsyncOperation : YieldInstruction
     {
-        internal string scene; internal bool additive;
+        internal string scene;
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation = true;
-        public int priority;
         internal void Tick()
         {
             if (progress < 0.9f) progress = Math.Min(0.9f, progress + 0.3f);
@@ -117,10 +106,7 @@ namespace UnityEngine
         }
         public bool isDone { get { return task.IsCompleted; } }
         public string error { get { return task.IsCompleted && !task.IsCompletedSuccessfully ? task.Exception.GetBaseException().Message : null; } }
-        public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : new byte[0]; } }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture { get { return new Texture2D(1, 1) { name = url }; } }
-        public float progress { get { return isDone ? 1 : 0; } }
         public void Dispose() { }
     }
 
@@ -132,7 +118,6 @@ namespace UnityEngine
         public static bool fullScreen = true;
         public static bool showCursor = true;
         public static int width = 1920, height = 1080;
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
@@ -153,7 +138,6 @@ namespace UnityEngine
             return file == null ? null : new TextAsset { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file) };
         }
         public static Object Load(string path, Type type) { return Load(path); }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
     public partial class TextAsset : Object
@@ -169,20 +153,14 @@ namespace UnityEngine
         public Texture2D texture;
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture.name }; }
     }
-    public partial class Material : Object { public Color color = Color.white; }
-    public partial class AudioClip : Object { public float length; }
+    public partial class AudioClip : Object { }
 
     public partial class Renderer : Component
     {
         public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public Material material = new Material();
-        public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
     }
     public partial class MeshRenderer : Renderer { }
-    public partial class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
+    public partial class SpriteRenderer : Renderer { public Sprite sprite; }
 
     public partial class Collider : Component
     {
@@ -198,57 +176,30 @@ namespace UnityEngine
     {
         public const int Count = 10;
         bool playing; float stopped = -100;
-        public bool playOnAwake = true;
-        public bool loop;
-        public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing && particleCount == 0; } }
         public void Play() { playing = true; }
-        public void Play(bool withChildren) { Play(); }
         public void Stop() { if (playing) stopped = Time.time; playing = false; }
-        public void Stop(bool withChildren) { Stop(); }
-        public void Clear() { stopped = -100; }
-        public void Emit(int count) { if (!playing) stopped = Time.time; }
         public int particleCount { get { return playing ? Count : Math.Max(0, (int)Math.Ceiling(Count * (1 - (Time.time - stopped)))); } }
     }
 
-    public partial struct AnimatorStateInfo { public int nameHash; public float normalizedTime; public bool IsName(string n) { return nameHash == Animator.StringToHash(n); } }
+    public partial struct AnimatorStateInfo { public int nameHash; }
     public partial class Animator : Behaviour
     {
         string state = "Base.Idle";
-        public float speed = 1;
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public static int StringToHash(string name) { return name.Aggregate(17, (h, c) => h * 31 + c); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { nameHash = StringToHash(state) }; }
-        public void Play(string s) { state = s.Contains(".") ? s : "Base." + s; }
-        public void SetTrigger(string n) { parameters[n] = true; }
-        public void SetBool(string n, bool v) { parameters[n] = v; }
-        public void SetInteger(string n, int v) { parameters[n] = v; }
-        public void SetFloat(string n, float v) { parameters[n] = v; }
-        public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && (bool)v; }
+        public void SetInteger(string n, int v) { }
     }
-    public partial class Animation : Behaviour { public bool Play() { return true; } public bool Play(string name) { return true; } public void Stop() { } }
 
     public partial class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1, pitch = 1;
-        public bool loop, mute, playOnAwake = true;
-        bool playing;
-        public bool isPlaying { get { return playing; } }
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public void PlayOneShot(AudioClip c) { }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public partial class Camera : Behaviour
     {
-        public float orthographicSize = 1;
-        public bool orthographic = true;
-        public Color backgroundColor;
         public static Camera main { get { return Engine.Objects.Where(o => o.activeInHierarchy && o.tag == "MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
         public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
     }
 
     public class UnityException : Exception { public UnityException(string message) : base(message) { } }
@@ -259,13 +210,9 @@ namespace UnityEngine
     public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, LeftControl, RightControl, LeftShift, RightShift, LeftAlt, RightAlt, UpArrow, DownArrow, LeftArrow, RightArrow, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, Mouse0 }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
+    [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute { public Type m_Type0; public RequireComponent(Type type) { m_Type0 = type; } }
     [AttributeUsage(AttributeTargets.Field)] public abstract class PropertyAttribute : Attribute { }
-    public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-    public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
 }
