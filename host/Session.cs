@@ -136,9 +136,31 @@ namespace Host
             return go;
         }
 
-        void Press(GameObject go)
+        GameObject over;
+
+        /// <summary>Moves the pointer onto an object (null: onto none), leaving the one it was over.</summary>
+        void MoveTo(GameObject go)
         {
             if (go != null) UnityEngine.Input.mousePosition = go.transform.position;
+            if (go == over) return;
+            if (over != null)
+            {
+                over.SendMessage("OnMouseExit", null, SendMessageOptions.DontRequireReceiver);
+                var item = over.GetComponent<tk2dUIItem>();
+                if (item != null) item.SimulateHoverOut();
+            }
+            over = go;
+            if (go != null)
+            {
+                go.SendMessage("OnMouseEnter", null, SendMessageOptions.DontRequireReceiver);
+                var item = go.GetComponent<tk2dUIItem>();
+                if (item != null) item.SimulateHoverOver();
+            }
+        }
+
+        void Press(GameObject go)
+        {
+            MoveTo(go);
             UnityEngine.Input.SetMouse(true);
             if (go != null)
             {
@@ -165,14 +187,8 @@ namespace Host
         void Drag(GameObject a, GameObject b)
         {
             Press(a);
-            UnityEngine.Input.mousePosition = b.transform.position;
             a.SendMessage("OnMouseDrag", null, SendMessageOptions.DontRequireReceiver);
-            a.SendMessage("OnMouseExit", null, SendMessageOptions.DontRequireReceiver);
-            var item = a.GetComponent<tk2dUIItem>();
-            if (item != null) item.SimulateHoverOut();
-            b.SendMessage("OnMouseEnter", null, SendMessageOptions.DontRequireReceiver);
-            var itemB = b.GetComponent<tk2dUIItem>();
-            if (itemB != null) itemB.SimulateHoverOver();
+            MoveTo(b);
             Frames(1);
             Release(a, b);
         }

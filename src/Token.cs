@@ -185,6 +185,9 @@ public class Token : MonoBehaviour
             return;
         }
 
+        // Power3 takes its column out of the list: a token that survives the strike comes back.
+        if (!TokenList.Contains(this)) TokenList.Add(this);
+
         Vector3 destino = PosicaoAnexado();
         if ((transform.localPosition - destino).sqrMagnitude > 0.01f)
         {
@@ -456,7 +459,6 @@ public class Token : MonoBehaviour
             TempoParado = -0.5f;
             return;
         }
-        if (Anexasdoem.TokenSpecial > 0) Anexasdoem.KillSpecialToken();
         Mata(1);
     }
 
@@ -474,6 +476,7 @@ public class Token : MonoBehaviour
     {
         if (Morrendo || Anexasdoem == null) return;
         Morrendo = true;
+        Anexasdoem.KillSpecialToken();
         MorrendoTempo = MorrendoTickCount = 0.3f * Mathf.Max(_tempo, 0.1f);
 
         Board b = Board.board;
