@@ -10,8 +10,7 @@ namespace Tests
     {
         static GameRun Editor(int level = 1, string shipped = null)
         {
-            var data = GameRun.NewData();
-            File.WriteAllText(Path.Combine(data, "save.sav"), "{\"playerList\":[{\"Name\":\"Ed\",\"Level\":" + level + "}],\"ActivePlayerIndex\":0}");
+            var data = GameRun.Save("'Level':" + level);
             if (shipped != null)
             {
                 Directory.CreateDirectory(Path.Combine(data, "levels"));

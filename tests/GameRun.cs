@@ -30,6 +30,14 @@ namespace Tests
 
         public string Screen;
 
+        /// <summary>A data folder whose save holds one active player, Ann, with these JSON fields (' for ").</summary>
+        public static string Save(string fields, string extra = "", string data = null)
+        {
+            data = data ?? NewData();
+            System.IO.File.WriteAllText(Path.Combine(data, "save.sav"), ("{'playerList':[{'Name':'Ann'," + fields + "}],'ActivePlayerIndex':0" + extra + "}").Replace('\'', '"'));
+            return data;
+        }
+
         public static string NewData()
         {
             var dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));

@@ -11,9 +11,7 @@ namespace Tests
         /// <summary>Writes a save with one player (JSON fields, ' for ") and starts a run at the scene.</summary>
         static GameRun Run(string player, string scene = "garden", string data = null, string extra = "", params string[] args)
         {
-            data = data ?? GameRun.NewData();
-            File.WriteAllText(Path.Combine(data, "save.sav"), ("{'playerList':[{'Name':'Ann'," + player + "}],'ActivePlayerIndex':0" + extra + "}").Replace('\'', '"'));
-            var g = new GameRun(data, args.Length > 0 ? args : new[] { "--scene", scene });
+            var g = new GameRun(GameRun.Save(player, extra, data), args.Length > 0 ? args : new[] { "--scene", scene });
             g.Do("wait 2");
             return g;
         }

@@ -14,9 +14,7 @@ namespace Tests
         /// <summary>Starts level N for a player (JSON fields, ' for ") with help off unless the fields say otherwise.</summary>
         static GameRun Run(string player = "", int level = 1, params string[] args)
         {
-            var data = GameRun.NewData();
-            File.WriteAllText(Path.Combine(data, "save.sav"), ("{'playerList':[{'Name':'Ann','Level':" + level + ",'ShowHelp':false" + player + "}],'ActivePlayerIndex':0}").Replace('\'', '"'));
-            var g = new GameRun(data, args.Concat(new[] { "--scene", "level" }).ToArray());
+            var g = new GameRun(GameRun.Save("'Level':" + level + ",'ShowHelp':false" + player), args.Concat(new[] { "--scene", "level" }).ToArray());
             g.Do("wait 3");
             return g;
         }

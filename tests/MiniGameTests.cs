@@ -7,12 +7,9 @@ namespace Tests
     {
         static GameRun Start(string scene, int level, int powers = 60, string minigames = "")
         {
-            var d = GameRun.NewData();
-            File.WriteAllText(Path.Combine(d, "save.sav"), "{\"playerList\":[{\"Name\":\"Ann\",\"Level\":" + level + ",\"Gold\":10,"
-                + "\"Messages\":{\"NeedSelectGameMode\":false,\"IntroGame\":true,\"garden1\":true,\"garden2\":true},"
-                + "\"Powers\":{\"Power1\":" + powers + ",\"Power2\":" + powers + ",\"Power3\":" + powers + ",\"Power4\":" + powers + "},"
-                + "\"MinigameList\":[" + minigames + "]}],\"ActivePlayerIndex\":0}");
-            return new GameRun(d, "--scene", scene);
+            var p = "'Power1':" + powers + ",'Power2':" + powers + ",'Power3':" + powers + ",'Power4':" + powers;
+            return new GameRun(GameRun.Save("'Level':" + level + ",'Gold':10,'Messages':{'NeedSelectGameMode':false,'IntroGame':true,'garden1':true,'garden2':true},"
+                + "'Powers':{" + p + "},'MinigameList':[" + minigames + "]"), "--scene", scene);
         }
 
         const string AllHO1 = "click flower2|click flower3|click butterfly1|click bird1|click bird2|click mushroom1|click mushroom2|wait 7";

@@ -11,9 +11,7 @@ namespace Tests
         /// <summary>Starts level N with the refill off and the field painted in a pattern with no line (odd rows 1212.., even rows 3434..).</summary>
         static GameRun Run(int level, string player = "", params string[] args)
         {
-            var data = GameRun.NewData();
-            File.WriteAllText(Path.Combine(data, "save.sav"), ("{'playerList':[{'Name':'Ann','Level':" + level + ",'ShowHelp':false" + player + "}],'ActivePlayerIndex':0}").Replace('\'', '"'));
-            var g = new GameRun(data, args.Concat(new[] { "--scene", "level" }).ToArray());
+            var g = new GameRun(GameRun.Save("'Level':" + level + ",'ShowHelp':false" + player), args.Concat(new[] { "--scene", "level" }).ToArray());
             g.Do("wait 3");
             B(g).SpawnActive = false;
             int n = level == 1 ? 7 : 8;

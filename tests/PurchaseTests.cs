@@ -8,10 +8,8 @@ namespace Tests
     {
         static GameRun Start(string scene, int level, bool unlocked, params string[] args)
         {
-            var d = GameRun.NewData();
-            File.WriteAllText(Path.Combine(d, "save.sav"), "{\"playerList\":[{\"Name\":\"Ann\",\"Level\":" + level + ",\"Gold\":10,"
-                + "\"Messages\":{\"NeedSelectGameMode\":false,\"IntroGame\":true,\"garden1\":true,\"garden2\":true,\"tutorial_1\":true,\"tutorial_objective1\":true,\"tutorial_objective2\":true},"
-                + "\"MinigameList\":[{\"Name\":\"ho1\",\"Completed\":true}]}],\"ActivePlayerIndex\":0,\"UnlockedGame\":" + (unlocked ? "true" : "false") + "}");
+            var d = GameRun.Save("'Level':" + level + ",'Gold':10,'Messages':{'NeedSelectGameMode':false,'IntroGame':true,'garden1':true,'garden2':true,"
+                + "'tutorial_1':true,'tutorial_objective1':true,'tutorial_objective2':true},'MinigameList':[{'Name':'ho1','Completed':true}]", ",'UnlockedGame':" + (unlocked ? "true" : "false"));
             var all = new string[args.Length + 2];
             all[0] = "--scene"; all[1] = scene; args.CopyTo(all, 2);
             return new GameRun(d, all);
