@@ -70,6 +70,7 @@ namespace Host
             if (words.Length == 0 || Ended) return Output();
             try { Command(words[0].ToLowerInvariant(), words.Skip(1).ToArray()); }
             catch (HostError e) { Say(e.Message); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Say("missing or wrong arguments for " + words[0]); }
             return Output();
         }
 
