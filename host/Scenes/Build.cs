@@ -142,6 +142,18 @@ namespace Host
             return main;
         }
 
+        /// <summary>The Log the garden and level scenes hold, pointed at the log server when one runs.</summary>
+        static Log LogObject()
+        {
+            var log = Add<Log>(Go("Log"));
+            if (LogServer.Url != null)
+            {
+                log.addLogURL = LogServer.Url + "LogLevel.php?";
+                log.addGameLogURL = LogServer.Url + "LogGame.php?";
+            }
+            return log;
+        }
+
         static Camera MainCamera()
         {
             var go = Go("Main Camera");

@@ -27,12 +27,7 @@ namespace Host
         static void GardenScene()
         {
             MainObject(); MainCamera();
-            var log = Add<Log>(Go("Log"));
-            if (LogServer.Url != null)
-            {
-                log.addLogURL = LogServer.Url + "LogLevel.php?";
-                log.addGameLogURL = LogServer.Url + "LogGame.php?";
-            }
+            LogObject();
             var gGo = Go("Garden");
             var g = Add<Garden>(gGo);
             Sprite("bk_garden", gGo);

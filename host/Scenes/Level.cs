@@ -72,12 +72,7 @@ namespace Host
         static void LevelScene()
         {
             MainObject(); MainCamera();
-            var log = Add<Log>(Go("Log"));
-            if (LogServer.Url != null)
-            {
-                log.addLogURL = LogServer.Url + "LogLevel.php?";
-                log.addGameLogURL = LogServer.Url + "LogGame.php?";
-            }
+            LogObject();
 
             // the board comes before Level: its Start empties the token list that Level's Start fills
             var board = BoardObject();
