@@ -76,6 +76,22 @@ namespace Tests
         }
 
         [Fact]
+        public void EveryLevelFileFrom1To100OpensAFilledBoardWithObjectives()
+        {
+            var g = Run();
+            for (int level = 1; level <= 100; level++)
+            {
+                ((dynamic)g.Static("Main", "main")).player.Level = level;
+                g.Call("UnityEngine.Application", "LoadLevel", "level");
+                var s = g.Do("wait 1", "look");
+                Assert.Contains("texts: Level " + level + " ", s);
+                Assert.Contains("board Playing", s);
+                Assert.DoesNotContain("=empty", s);
+                Assert.Matches("objectives: \\w+ \\d+ left", s);
+            }
+        }
+
+        [Fact]
         public void ASwapThatMakesALineCountsAMoveKillsItDropsTheTokensAboveAndRefills()
         {
             var g = Painted("||.121");
