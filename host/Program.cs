@@ -15,6 +15,7 @@ namespace Host
                 if (Console.IsInputRedirected && line.Trim().Length > 0) Console.WriteLine("> " + line);
                 Console.Write(session.Run(line));
             }
+            session.Quit();
             return 0;
         }
     }

@@ -60,8 +60,16 @@ namespace Host
             for (int i = 0; i < n && !Ended; i++)
             {
                 Engine.Frame();
-                if (Engine.QuitRequested) { Ended = true; Say("(the game has quit)"); }
+                if (Engine.QuitRequested) { Quit(); Say("(the game has quit)"); }
             }
+        }
+
+        /// <summary>The game ends; the engine first sends OnApplicationPause(true), as when an app leaves the foreground.</summary>
+        public void Quit()
+        {
+            if (Ended) return;
+            Engine.Pause();
+            Ended = true;
         }
 
         public string Run(string line)
@@ -114,7 +122,7 @@ namespace Host
                 case "wait":
                     Frames((int)Math.Round(float.Parse(a[0], CultureInfo.InvariantCulture) / Time.Step));
                     break;
-                case "quit": Ended = true; break;
+                case "quit": Quit(); break;
                 default: throw new HostError("unknown command " + verb + " (look, click, drag, tab, swap, drop, type, slide, key, hold, release, wait, quit)");
             }
         }
@@ -159,38 +167,63 @@ namespace Host
             }
         }
 
+        /// <summary>Runs one frame whose pointer messages the engine delivers after FixedUpdate and the triggers, before Update.</summary>
+        void Frame(Action pointer)
+        {
+            Engine.Pointer = pointer;
+            try { Frames(1); }
+            finally { Engine.Pointer = null; }
+        }
+
+        /// <summary>The open top dialog's Black backdrop is in front of everything outside that dialog.</summary>
+        static bool Covered(GameObject go)
+        {
+            var top = Utils.ModalDialogs.LastOrDefault();
+            if (top == null || !top.activeInHierarchy) return false;
+            for (var t = go.transform; t != null; t = t.parent)
+                if (t.gameObject == top) return false;
+            return true;
+        }
+
         void Press(GameObject go)
         {
-            MoveTo(go);
+            if (go != null && Covered(go)) throw new HostError(go.name + " is covered by " + Utils.ModalDialogs.Last().name);
             UnityEngine.Input.SetMouse(true);
-            if (go != null)
+            Frame(() =>
             {
-                go.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
-                var item = go.GetComponent<tk2dUIItem>();
-                if (item != null) item.SimulateDown();
-            }
-            Frames(1);
+                MoveTo(go);
+                if (go != null)
+                {
+                    go.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+                    var item = go.GetComponent<tk2dUIItem>();
+                    if (item != null) item.SimulateDown();
+                }
+            });
         }
 
         void Release(GameObject pressed, GameObject over)
         {
             UnityEngine.Input.SetMouse(false);
-            if (pressed != null && pressed)
+            Frame(() =>
             {
-                pressed.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
-                if (pressed == over) pressed.SendMessage("OnMouseUpAsButton", null, SendMessageOptions.DontRequireReceiver);
-                var item = pressed.GetComponent<tk2dUIItem>();
-                if (item != null) item.SimulateUp(pressed == over);
-            }
-            Frames(1);
+                if (pressed != null && pressed)
+                {
+                    pressed.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
+                    if (pressed == over) pressed.SendMessage("OnMouseUpAsButton", null, SendMessageOptions.DontRequireReceiver);
+                    var item = pressed.GetComponent<tk2dUIItem>();
+                    if (item != null) item.SimulateUp(pressed == over);
+                }
+            });
         }
 
         void Drag(GameObject a, GameObject b)
         {
             Press(a);
-            a.SendMessage("OnMouseDrag", null, SendMessageOptions.DontRequireReceiver);
-            MoveTo(b);
-            Frames(1);
+            Frame(() =>
+            {
+                a.SendMessage("OnMouseDrag", null, SendMessageOptions.DontRequireReceiver);
+                MoveTo(b);
+            });
             Release(a, b);
         }
 
@@ -211,7 +244,7 @@ namespace Host
                 foreach (var t in go.GetComponents<tk2dUITextInput>()) texts.Add(go.name + ": [" + t.Text + "]");
             }
             if (texts.Count > 0) Say("texts: " + string.Join(" | ", texts.Select(t => t.Replace("\n", " "))));
-            var clickable = Engine.Objects.Where(o => o.activeInHierarchy && o.collider != null && o.collider.enabled && OnScreen(o) && o.GetComponent<BoardTab>() == null && o.GetComponent<Token>() == null).ToList();
+            var clickable = Engine.Objects.Where(o => o.activeInHierarchy && o.collider != null && o.collider.enabled && OnScreen(o) && !Covered(o) && o.GetComponent<BoardTab>() == null && o.GetComponent<Token>() == null).ToList();
             var names = clickable.Select(o => clickable.Count(c => c.name == o.name) > 1 && o.transform.parent != null ? o.transform.parent.name + "/" + o.name : o.name).Distinct();
             Say("clickable: " + string.Join(" ", names));
             BoardView.Look(Say);

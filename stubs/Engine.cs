@@ -13,6 +13,8 @@ namespace EngineHost
     public static class Engine
     {
         public static event Action OnFrame;
+        /// <summary>The frame's pointer messages, delivered after FixedUpdate and the triggers, before Update.</summary>
+        public static Action Pointer;
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
@@ -41,7 +43,7 @@ namespace EngineHost
                 var m = r.GetMethod("ResetForHost", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                 if (m != null && r != typeof(Engine)) m.Invoke(null, null);
             }
-            OnFrame = null; scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear(); objects.Clear(); pendingActivation.Clear();
+            OnFrame = null; Pointer = null; scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear(); objects.Clear(); pendingActivation.Clear();
             suspended = 0; pendingDestroy.Clear(); coroutines.Clear(); invokes.Clear(); overlaps.Clear(); asyncOps.Clear();
             pendingScene = null; QuitRequested = false; MissingScene = null; LogLines.Clear(); LogFile = null;
             Time.Reset(); UnityEngine.Input.Reset(); Application.Reset(); UnityEngine.Random.seed = 0; Debug.isDebugBuild = false;
@@ -252,6 +254,7 @@ namespace EngineHost
                 if (Alive(b) && !b.started) { b.started = true; Call(b, "Start"); }
             foreach (var b in live) if (Alive(b) && b.started) Call(b, "FixedUpdate");
             Triggers();
+            if (Pointer != null) Pointer();
             foreach (var b in live) if (Alive(b) && b.started) Call(b, "Update");
             foreach (var i in invokes.ToArray())
             {
@@ -276,6 +279,13 @@ namespace EngineHost
             }
             DestroyDue();
             UnityEngine.Input.EndFrame();
+        }
+
+        /// <summary>The app leaves the foreground, as a phone app does when it quits: OnApplicationPause(true) to every running script.</summary>
+        public static void Pause()
+        {
+            foreach (var b in objects.Where(o => o != null && o.activeInHierarchy).SelectMany(o => o.components).OfType<Behaviour>().ToArray())
+                if (Alive(b)) Call(b, "OnApplicationPause", true, true);
         }
 
         static void DestroyDue()

@@ -75,7 +75,7 @@ namespace Tests
             g.Do("click token1", "click btObjectives", "wait 1", "click btPlusSeed", "click btClose", "wait 1", "click btSave", "wait 1", "click 5", "wait 1");
             Assert.Contains("\"Level\":5", g.File("levels/5.txt"));
             g.Do("click token1", "click btNew", "click btLoad", "wait 1");
-            Assert.Contains("clickable: token1 token2 token3 token4 token5 token15 token16 token17 token18 btNew btLoad btSave btObjectives btPlay 5 btCancel", g.Look());
+            Assert.Contains("clickable: 5 btCancel", g.Look());
             g.Do("click 5", "wait 1", "click btObjectives", "wait 1");
             var screen = g.Look();
             Assert.Contains(" 2      ##   ..   ##\n", screen);
@@ -93,7 +93,7 @@ namespace Tests
             var screen = g.Look();
             Assert.Contains("objectives: token1 1 left", screen);
             Assert.Matches(@" 2      ##   [12]    [12]    ##\n", screen);
-            g.Do("click btBackToEditor", "wait 1");
+            g.Do("click btOk", "wait 1", "click btBackToEditor", "wait 1");
             screen = g.Look();
             Assert.Contains("scene editor", screen);
             Assert.Contains(" 2      ##   ..   ..   ##\n", screen);

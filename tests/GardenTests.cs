@@ -142,7 +142,7 @@ namespace Tests
             Assert.Contains("Thank you, Ann!", g.Look());
             g.Do("click btOk", "wait 3");
             Assert.Contains("play all the levels again", g.Look());
-            g.Do("click btOk", "wait 2", "click btPlay", "wait 1", "click btPrior", "click btNext", "click btNext");
+            g.Do("click btOk", "wait 2", "click btPlay", "wait 1", "click btPrior", "click btNext", "click btNext", "wait 0.1");
             Assert.Contains("dialogs: formFreePlay", g.Look());
             Assert.Contains("Level 3 | 3", g.Screen);
             g.Do("click btStart", "wait 5");

@@ -173,13 +173,14 @@ namespace Tests
         }
 
         [Fact]
-        public void InChallengeModeRunningOutOfMovesOpensTheNoMovesDialogAndRetryRestarts()
+        public void InChallengeModeTheLastMovesLineIsKilledThenTheNoMovesDialogOpensAndRetryRestarts()
         {
             var g = Painted("||.121", ",'GameMode':2");
             Assert.Contains("| 25 |", g.Look());
             Board(g).Info.MovementsLimit = 1;
             g.Do("wait 1", "swap 4 3 left", "wait 3");
             Assert.Contains("dialogs: formNoMovesLeft", g.Look());
+            Assert.Matches("token1 [0-9] left", g.Screen);
             g.Do("click btRetry", "wait 5");
             Assert.Contains("moves 0, time 0:0", g.Look());
             Assert.Contains("moves left 25", g.Screen);

@@ -13,7 +13,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FirstStartGoesThroughLoadingToTheCreatePlayerDialogThatCantBeCancelled()
+        public void FirstStartGoesThroughLoadingToTheCreatePlayerDialogThatCantBeCancelledNorClickedPast()
         {
             var g = new GameRun();
             g.Do("wait 6");
@@ -24,7 +24,10 @@ namespace Tests
             var screen = g.Look();
             Assert.Contains("scene mainmenu", screen);
             Assert.Contains("dialogs: formCreatePlayer", screen);
-            Assert.DoesNotContain("btCancel", screen);
+            Assert.Contains("clickable: edName btOk\n", screen);
+            Assert.Contains("btPlay is covered by formCreatePlayer", g.Do("click btPlay", "wait 1"));
+            Assert.Equal(screen, g.Look());
+            Assert.DoesNotContain("Exception", g.File("Player.log"));
         }
 
         [Fact]
@@ -105,13 +108,19 @@ namespace Tests
         }
 
         [Fact]
-        public void QuitAsksAndYesEnds()
+        public void QuitAsksAndYesEndsKeepingThePlayerChosenAndTheOneDeletedSinceTheLastSave()
         {
             var g = WithPlayer("Ann");
+            g.Do("click btChangePlayer", "wait 1", "click btNew", "wait 1", "type edName Bob", "click btOk", "wait 1", "click btOk", "wait 1",
+                "click btChangePlayer", "wait 1", "click Player1", "click btOk", "wait 1",
+                "click btChangePlayer", "wait 1", "click Player2", "click btDelete", "wait 1", "click btYes", "wait 1", "click btOk", "wait 1");
             g.Do("click btQuit", "wait 1", "click btNo", "wait 1");
             Assert.False(g.Ended);
             g.Do("click btQuit", "wait 1", "click btYes");
             Assert.True(g.Ended);
+            var again = new GameRun(g.Data, "--scene", "mainmenu");
+            again.Do("wait 2", "click btChangePlayer", "wait 1");
+            Assert.Contains("texts: Welcome, Ann! | Ann\n", again.Look());
         }
     }
 }
