@@ -264,11 +264,11 @@ public class Garden : MonoBehaviour
             //Se ja terminou o jogo, comeca um novo
             if (Main.main.player.Messages.Ending1)
             {
-                // After the ending Play opens free play; a level above 100 goes to 0 here, and
+                // After the ending Play opens free play; a level above 100 goes to 1 here, and
                 // LevelNext/LevelPrior then keep it within 1..100.
                 if (Main.main.player.Level > 100)
                 {
-                    Main.main.player.Level = 0;
+                    Main.main.player.Level = 1;
                 }
                 Utils.ShowDialog(formFreePlay, 0);
             }

@@ -55,7 +55,7 @@ public class SaveData
     }
 
     /// <summary>
-    /// Puts back the values from Backup and applies them again to sound, cursor and language, so
+    /// Puts back the values from Backup and applies them again to full screen, sound, cursor and language, so
     /// Backup has to run first.
     /// </summary>
     public void Restore()
@@ -66,6 +66,7 @@ public class SaveData
         CustomCursor = _CustomCursor;
         player.ShowHelp = _ShowHelp;
         Main.main.player.GameMode = _GameMode;
+        Main.main.SetFullScreen(FullScreen);
         Main.main.SetMusicVolume(MusicVolume);
         Main.main.SetSFXVolume(SfxVolume);
         Main.main.SetCustomCursor(CustomCursor);

@@ -37,6 +37,7 @@ public class interfaceCreatePlayer : MonoBehaviour {
 			Utils.CloseDialog(gameObject,0);
 			Main.main.Save();
 
+			Main.main.formGameMode.GetComponent<formGameMode>().CreatingPlayer = true;
 			Utils.ShowDialog(Main.main.formGameMode,0.0f);
 		}	
 	}

@@ -150,6 +150,17 @@ namespace Tests
         }
 
         [Fact]
+        public void FreePlayPastLevel100StartsAtLevel1()
+        {
+            var g = Run("'Level':101,'Messages':{'IntroGame':true,'garden1':true,'garden2':true,'garden3':true,'Ending1':true,'Ending2':true,'Ending3':true}");
+            g.Do("click btPlay", "wait 1");
+            Assert.Contains("Level 1 | 1", g.Look());
+            g.Do("click btStart", "wait 5");
+            Assert.Contains("texts: Level 1 |", g.Look());
+            Assert.Contains("objectives: token1 12 left", g.Screen);
+        }
+
+        [Fact]
         public void TheMenuOpensOptionsAndLeadsBackToTheMainMenu()
         {
             var g = Run("'Level':2," + Told);

@@ -61,10 +61,12 @@ namespace Tests
         }
 
         [Fact]
-        public void GameModeOkKeepsAndCancelRestores()
+        public void GameModeOkKeepsAndCancelRestoresButANewPlayerCantCancel()
         {
             var g = new GameRun(null, "--scene", "mainmenu");
-            g.Do("wait 2", "type edName Ann", "click btOk", "wait 1", "click challenge", "click btOk", "wait 1");
+            g.Do("wait 2", "type edName Ann", "click btOk", "wait 1");
+            Assert.Contains("btCancel can't be clicked now", g.Do("click btCancel"));
+            g.Do("click challenge", "click btOk", "wait 1");
             Assert.Contains("\"GameMode\":2", g.File("save.sav"));
             g.Do("click btOptions", "wait 1", "click btGameMode", "wait 1", "click timed", "click btCancel", "wait 1");
             Assert.Contains("Challenge", g.Look());
@@ -76,8 +78,9 @@ namespace Tests
             var g = WithPlayer("Ann");
             g.Do("click btOptions", "wait 1", "click French", "wait 0.1");
             Assert.Contains("Bienvenue, Ann !", g.Look());
-            g.Do("click cbShowHelp", "slide MusicVolume 0.2", "click btCancel", "wait 1");
+            g.Do("click cbShowHelp", "slide MusicVolume 0.2", "click cbFullScreen", "click btCancel", "wait 3");
             Assert.Contains("Welcome, Ann!", g.Look());
+            Assert.True((bool)g.Static("UnityEngine.Screen", "fullScreen"));
             g.Do("click btOptions", "wait 1", "click German", "click cbShowHelp", "slide SfxSliderButton 0.3", "click cbFullScreen", "click cbCustomCursor", "click btOk", "wait 1");
             var save = g.File("save.sav");
             Assert.Contains("\"CustomCursor\":false,\"FullScreen\":false,\"MusicVolume\":0.7,\"SfxVolume\":0.3", save);
