@@ -18,9 +18,16 @@ namespace Tests
         readonly MethodInfo run;
         public readonly string Data;
 
-        public GameRun(string data = null, params string[] args)
+        /// <summary>A run posts its logs to the log server stand-in in its data folder, unless the arguments name one: no lookups of the studio's host.</summary>
+        public GameRun(string data = null, params string[] args) : this(true, data, args) { }
+
+        /// <summary>A run whose logs go to the studio's host, as the game's own URLs say.</summary>
+        public static GameRun Offline(string data, params string[] args) { return new GameRun(false, data, args); }
+
+        GameRun(bool logServer, string data, string[] args)
         {
             Data = data ?? NewData();
+            if (logServer && !args.Contains("--log-server")) args = args.Concat(new[] { "--log-server", Path.Combine(Data, "log-server.txt") }).ToArray();
             var host = context.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
             var type = host.GetType("Host.Session");
             session = Activator.CreateInstance(type, new object[] { args.Concat(new[] { "--data", Data }).ToArray() });

@@ -78,8 +78,7 @@ namespace Tests
         [Fact]
         public void EveryLevelFileFrom1To100OpensAFilledBoardWithObjectives()
         {
-            // each level posts StartGame: to the log server stand-in, not a hundred lookups of the studio's host
-            var g = Run("", 1, "--log-server", Path.Combine(GameRun.NewData(), "log.txt"));
+            var g = Run();
             for (int level = 1; level <= 100; level++)
             {
                 ((dynamic)g.Static("Main", "main")).player.Level = level;

@@ -67,7 +67,7 @@ namespace Tests
         static string WaitFor(GameRun g, string path, string text)
         {
             string Read() { return File.Exists(path) ? File.ReadAllText(path) : ""; }
-            for (int i = 0; i < 100 && !Read().Contains(text); i++) { g.Do("wait 0.02"); System.Threading.Thread.Sleep(50); }
+            for (int i = 0; i < 300 && !Read().Contains(text); i++) { g.Do("wait 0.02"); System.Threading.Thread.Sleep(50); }
             return Read();
         }
 
@@ -79,7 +79,7 @@ namespace Tests
             Assert.Contains("/LogGame.php?GameTime=0&PlayerName=Ann&Level=3&Gold=10&Message=StartGame", WaitFor(g, server, "StartGame"));
             g.Do("wait 3", "key n", "wait 1");
             Assert.Contains("/LogLevel.php?Level=3&TotalGold=", WaitFor(g, server, "LogLevel"));
-            var offline = Start("level", 3, true);
+            var offline = GameRun.Offline(GameRun.Save("'Level':3"), "--scene", "level");
             Assert.Contains("There was an error posting the Start Game", WaitFor(offline, Path.Combine(offline.Data, "Player.log"), "error posting"));
             offline.Do("wait 3");
             Assert.Contains("== scene level ==", offline.Look());
