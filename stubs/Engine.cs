@@ -249,7 +249,7 @@ namespace EngineHost
         public static void Frame()
         {
             Time.Advance();
-            var live = objects.Where(o => o != null && o.activeInHierarchy).SelectMany(o => o.components).OfType<Behaviour>().ToArray();
+            var live = Live();
             foreach (var b in live)
                 if (Alive(b) && !b.started) { b.started = true; Call(b, "Start"); }
             foreach (var b in live) if (Alive(b) && b.started) Call(b, "FixedUpdate");
@@ -284,9 +284,12 @@ namespace EngineHost
         /// <summary>The app leaves the foreground, as a phone app does when it quits: OnApplicationPause(true) to every running script.</summary>
         public static void Pause()
         {
-            foreach (var b in objects.Where(o => o != null && o.activeInHierarchy).SelectMany(o => o.components).OfType<Behaviour>().ToArray())
+            foreach (var b in Live())
                 if (Alive(b)) Call(b, "OnApplicationPause", true, true);
         }
+
+        /// <summary>The behaviours on active objects, as the frame starts.</summary>
+        static Behaviour[] Live() { return objects.Where(o => o != null && o.activeInHierarchy).SelectMany(o => o.components).OfType<Behaviour>().ToArray(); }
 
         static void DestroyDue()
         {
