@@ -35,9 +35,6 @@ public class HammerUse : MonoBehaviour
     /// </summary>
     void Mata()
     {
-        if (_token.Anexasdoem.TokenSpecial > 0)
-            _token.Anexasdoem.KillSpecialToken();
-
         if (!_token.Anexasdoem.QuebraSeTiverAlgo() && !_token.CheckPreso())
         {
             if (_token.Anexasdoem.TokenSpecial > 0)

@@ -13,6 +13,7 @@ public class MemoryItem : MonoBehaviour
     public ParticleSystem Glow, GlowRed, GlowGreen;
     public MemoryItem MatchedWith;
     System.Action OnShowEvent;
+    bool Animating;
 
     // Use this for initialization
     void Start()
@@ -25,8 +26,8 @@ public class MemoryItem : MonoBehaviour
     void Update()
     {
         // The collider follows the HUD lock every frame, so no card takes clicks while CannotClick
-        // is above zero.
-        collider.enabled = (MemoryHUD.instance.CannotClick <= 0f);
+        // is above zero, nor while it animates or waits to hide.
+        collider.enabled = (MemoryHUD.instance.CannotClick <= 0f) && !Animating;
     }
 
     /// <summary>
@@ -87,7 +88,7 @@ public class MemoryItem : MonoBehaviour
     {
         SoundManager.PlaySFX("sfx_memory_show");
 
-        collider.enabled = false;
+        Animating = true;
         sprite.gameObject.SetActive(true);
         this.Glow.Play();
         float lerp = 0f;
@@ -102,7 +103,7 @@ public class MemoryItem : MonoBehaviour
         sprite.color = Color.white;
         yield return null;
 
-        collider.enabled = true;
+        Animating = false;
 
         // Runs the partner's effect first, then this card's. Each effect clears its own
         // MatchedWith and OnShowEvent.
@@ -115,7 +116,7 @@ public class MemoryItem : MonoBehaviour
 
     public IEnumerator HideAnim()
     {
-        collider.enabled = false;
+        Animating = true;
 
         float lerp = 1f;
 
@@ -137,7 +138,7 @@ public class MemoryItem : MonoBehaviour
 
         yield return null;
 
-        collider.enabled = true;
+        Animating = false;
         sprite.gameObject.SetActive(false);
     }
 
@@ -146,7 +147,8 @@ public class MemoryItem : MonoBehaviour
         SoundManager.PlaySFX("sfx_memory_wrong");
 
         GlowRed.Play();
-        // A wrong pair stays face up for half a second before hiding.
+        // A wrong pair stays face up for half a second before hiding, and takes no click meanwhile.
+        Animating = true;
         Invoke("Hide", 0.5f);
         MatchedWith = null;
         OnShowEvent = null;

@@ -25,7 +25,7 @@ public class Power3 : MonoBehaviour
         gameObject.transform.position = new Vector3(Board.board.TokenEmFoco.transform.position.x, 0, 0);
 
         // Iterates backwards so removing from Token.TokenList skips no entry. Tokens in the column
-        // leave the shared list at once.
+        // leave the shared list at once; one that survives the strike comes back in KillTokens.
         for (int _t = Token.TokenList.Count - 1; _t >= 0; _t--)
         {
             Token _token = Token.TokenList[_t];
@@ -55,6 +55,8 @@ public class Power3 : MonoBehaviour
 
                 _token.Mata(1f);
             }
+            else
+                Token.TokenList.Add(_token);
         }
         TokensToKill.Clear();
         // Restores scale before the object is pooled, because the tween shrank it to zero.

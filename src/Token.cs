@@ -185,9 +185,6 @@ public class Token : MonoBehaviour
             return;
         }
 
-        // Power3 takes its column out of the list: a token that survives the strike comes back.
-        if (!TokenList.Contains(this)) TokenList.Add(this);
-
         Vector3 destino = PosicaoAnexado();
         if ((transform.localPosition - destino).sqrMagnitude > 0.01f)
         {

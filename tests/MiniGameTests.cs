@@ -95,7 +95,8 @@ namespace Tests
             Do(g, "wait 2|click btOk|wait 2.5|click card1|wait 0.6|click card2|wait 0.3");
             Assert.Contains("Pairs left: 4 | rose | tulip", g.Look());
             Assert.Contains("card3 can't be clicked now", Do(g, "click card3"));
-            Do(g, "wait 1.3");
+            Assert.Contains("card1 can't be clicked now", Do(g, "wait 0.5|click card1"));
+            Do(g, "wait 0.8");
             Assert.DoesNotContain("rose", g.Look());
             Do(g, "click card3|wait 0.6");
             Assert.Contains("daisy", g.Look());

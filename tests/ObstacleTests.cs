@@ -126,14 +126,19 @@ namespace Tests
         }
 
         [Fact]
-        public void AnItemUnderATabIsCollectedWhenItsTokenDiesNotWhenALineIsBeside()
+        public void AnItemUnderATabIsCollectedWhenItsTokenDiesNotWhenALineIsBesideNorWhenIceTakesTheHammer()
         {
-            var g = Run(3);
+            var g = Run(3, ",'Powers':{'Power4':60}");
             Paint(g, "", "", "", "", "", "", "555");
             g.Do("wait 3");
             var s = g.Look();
             Assert.Contains("yellow_objective 3 left", s);
             Assert.True(!Cell(s, 3, 7).Contains("*") && Cell(s, 3, 8).Contains("*"));
+            Put(g, "ice", 3, 8);
+            g.Do("drop 4 3 8", "wait 3");
+            s = g.Look();
+            Assert.Contains("yellow_objective 3 left", s);
+            Assert.Equal("*", Cell(s, 3, 8).Trim('0', '1', '2', '3', '4', '5'));
         }
 
         [Fact]
