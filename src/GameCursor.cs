@@ -24,7 +24,7 @@ public class GameCursor : MonoBehaviour {
 		}	
 		if (Loading.instance)
 		{
-			renderer.enabled = !Loading.instance.LoadingNow;
+			renderer.enabled = Main.main.SaveData.CustomCursor && !Loading.instance.LoadingNow;
 		}
 	}
 }

@@ -75,8 +75,9 @@ public static class LeanTweenExtension
 						break;
 
 				case TweenAction.SCALE:
-						// The start value is the whole scale vector, and each axis case writes
-						// only its own axis, keeping the other two from the live sprite.
+						// The start value, held in x, is the scale of the axis the case tweens,
+						// and each axis case writes only its own axis, keeping the other two from
+						// the live sprite.
 						ltdescr.setFrom (sprite.scale);
 						ltdescr.setOnUpdate ((float scale, object tk2dspr) => {
 								((tk2dSprite)tk2dspr).scale = new Vector3 (scale, scale, sprite.scale.z);
@@ -91,14 +92,14 @@ public static class LeanTweenExtension
 						break;
 
 				case TweenAction.SCALE_Y:
-						ltdescr.setFrom (sprite.scale);
+						ltdescr.setFrom (new Vector3 (sprite.scale.y, 0, 0));
 						ltdescr.setOnUpdate ((float scale, object tk2dspr) => {
 								((tk2dSprite)tk2dspr).scale = new Vector3 (sprite.scale.x, scale, sprite.scale.z);
 						}, sprite);
 						break;
 
 				case TweenAction.SCALE_Z:
-						ltdescr.setFrom (sprite.scale);
+						ltdescr.setFrom (new Vector3 (sprite.scale.z, 0, 0));
 						ltdescr.setOnUpdate ((float scale, object tk2dspr) => {
 								((tk2dSprite)tk2dspr).scale = new Vector3 (sprite.scale.x, sprite.scale.y, scale);
 						}, sprite);

@@ -6,15 +6,18 @@ using UnityEngine;
 public class Rotate : MonoBehaviour
 {
 	public Vector3 RotateDir;
+	// The angles are kept here, as the engine gives them back normalized and that stalls a turn
+	// about x.
+	Vector3 Angles;
 	
 	void Start ()
 	{
+				Angles = gameObject.transform.eulerAngles;
 	}
 	
 	void Update ()
 	{
-				gameObject.transform.eulerAngles = new Vector3 (gameObject.transform.eulerAngles.x + RotateDir.x * Time.deltaTime, 
-				                        gameObject.transform.eulerAngles.y + RotateDir.y * Time.deltaTime, 
-				                        gameObject.transform.eulerAngles.z + RotateDir.z * Time.deltaTime);
+				Angles += RotateDir * Time.deltaTime;
+				gameObject.transform.eulerAngles = Angles;
 	}
 }
