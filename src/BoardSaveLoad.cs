@@ -72,12 +72,12 @@ public class BoardSaveLoad
 
         if (Board.board.EditorMode || BoardEditor.Running)
         {
-            _jsonBytes = File.ReadAllBytes(_localPath);
+            _jsonBytes = File.Exists(_localPath) ? File.ReadAllBytes(_localPath) : null;
         }
         else
         {
             var _loadLevel = Resources.Load(_localPath, typeof(TextAsset)) as TextAsset;
-            _jsonBytes = _loadLevel.bytes;
+            _jsonBytes = _loadLevel != null ? _loadLevel.bytes : null;
         }
 
         if (_jsonBytes != null)

@@ -27,8 +27,7 @@ public class Log : MonoBehaviour {
 
     IEnumerator PostScores()
     {
-        // Values are joined into the query string without escaping, so a player name or message
-        // holding '&', '=' or spaces changes the fields the server reads.
+        // Text values are escaped, so a player name holding '&', '=' or spaces stays one field.
         string post_url = addLogURL + 
             "Level=" + Main.main.player.Level +
             "&TotalGold=" + Board.board.Statistics.TotalGold() +
@@ -42,7 +41,7 @@ public class Log : MonoBehaviour {
             "&Power2=" + Board.board.Statistics.Power2 +
             "&Power3=" + Board.board.Statistics.Power3 +
             "&Power4=" + Board.board.Statistics.Power4 +
-            "&PlayerName=" +Main.main.player.Name ;
+            "&PlayerName=" + System.Uri.EscapeDataString(Main.main.player.Name);
 
         // Post the URL to the site and create a download object to get the result.
         WWW hs_post = new WWW(post_url);
@@ -74,10 +73,10 @@ public class Log : MonoBehaviour {
     {
         string post_url = addGameLogURL +
             "GameTime=" + (int)Main.main.player.GameTime +
-            "&PlayerName=" + Main.main.player.Name + 
+            "&PlayerName=" + System.Uri.EscapeDataString(Main.main.player.Name) + 
             "&Level=" + Main.main.player.Level +
             "&Gold=" + Main.main.player.Gold + 
-            "&Message=" + _name;
+            "&Message=" + System.Uri.EscapeDataString(_name);
 
         // Post the URL to the site and create a download object to get the result.
         WWW hs_post = new WWW(post_url);
@@ -96,7 +95,7 @@ public class Log : MonoBehaviour {
     {
         string post_url = addGameLogURL +
             "GameTime=" + (int)Main.main.player.GameTime +
-            "&PlayerName=" + Main.main.player.Name +
+            "&PlayerName=" + System.Uri.EscapeDataString(Main.main.player.Name) +
             "&Level=" + Main.main.player.Level + 
             "&Gold=" + Main.main.player.Gold+
             "&Message=StartGame";

@@ -182,9 +182,10 @@ public class Main : MonoBehaviour {
             string json = string.Empty;
             var data = File.ReadAllBytes(path);
             json = Encoding.UTF8.GetString(data, 0, data.Length);
-            // Values missing from the file keep their defaults; a broken file throws here and the
-            // settings below are not applied.
-            JsonConvert.PopulateObject(json, SaveData);
+            // Values missing from the file keep their defaults; a broken file is logged, and the
+            // settings below are applied to what was read.
+            try { JsonConvert.PopulateObject(json, SaveData); }
+            catch (JsonException e) { Debug.LogException(e); }
             
             SetFullScreen( SaveData.FullScreen );
             SetMusicVolume( SaveData.MusicVolume );
@@ -206,10 +207,9 @@ public class Main : MonoBehaviour {
     {
         if ( Debug.isDebugBuild )
         {
-            if ( Input.GetKey ( "t" ) )
+            if ( Input.GetKeyUp ( "t" ) )
             {
-                // While the key is held this toggles every frame, switching between normal speed
-                // and five times speed.
+                // Each press of the key switches between normal speed and five times speed.
                 Time.timeScale = ( Time.timeScale == 1 ) ? 5 : 1;
             }
         }

@@ -59,12 +59,6 @@ public class Power2 : MonoBehaviour
         PauseTickCount = 0.5f;
         _token.Blocked = true;
 
-        // Flips the bird on x when the launch position is left of the token.
-        if (_position.x >= _token.transform.position.x)
-            gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-        else
-            gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
-
         int _valorX;
         // Random.Range with ints excludes the upper bound, so this is 0 to 9 and each side has an
         // even chance.
@@ -80,6 +74,12 @@ public class Power2 : MonoBehaviour
             _valorY = 800;
 
         gameObject.transform.position = new Vector3(_valorX, _valorY, gameObject.transform.position.z);
+
+        // Flips the bird on x when the launch position is left of the token.
+        if (gameObject.transform.position.x >= _token.transform.position.x)
+            gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+        else
+            gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
 
         // The flight lasts between 1.5 and 3 seconds.
         LeanTween.move(gameObject, _token.transform.position, 1.5f + Random.Range(0, 1.5f)).setEase(LeanTweenType.easeInOutSine).setOnComplete(KillToken);

@@ -44,12 +44,12 @@ public class Queen_Walk : MonoBehaviour
         FalasPrincesa = new List<string>();
         // Lines about the fountain and first plant join the pool only when they were bought at
         // load time; purchases made later do not change the list until the scene reloads.
-        if (Fonte.BoughtItemIndex > 0)
+        if (Fonte.BoughtItemIndex >= 0)
             FalasPrincesa.Add("queengarden4");
         FalasPrincesa.Add("queengarden5");
-        if (PrimeiraPlanta.BoughtItemIndex > 0)
+        if (PrimeiraPlanta.BoughtItemIndex >= 0)
             FalasPrincesa.Add("queengarden6");
-        if (PrimeiraPlanta.BoughtItemIndex > 0)
+        if (PrimeiraPlanta.BoughtItemIndex >= 0)
             FalasPrincesa.Add("queengarden7");
         FalasPrincesa.Add("queengarden8");
         FalasPrincesa.Add("queengarden9");
@@ -143,8 +143,8 @@ public class Queen_Walk : MonoBehaviour
                 LeanTween.scale(TextBubble.gameObject, Vector3.one, 0.5f).setEase(LeanTweenType.easeOutBack);
 
                 // In state 1 the lines cycle 1 to 3 to 2, and 2 is used only once the pond is
-                // bought; otherwise 3 goes back to 1.
-                if ((LastBubble == string.Empty) || (LastBubble == "queengarden2"))
+                // bought; otherwise 3 goes back to 1, as does any other line.
+                if ((LastBubble != "queengarden1") && (LastBubble != "queengarden3"))
                     LastBubble = "queengarden1";
                 else
                     if (LastBubble == "queengarden1")

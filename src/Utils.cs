@@ -103,9 +103,10 @@ public static class Utils
 						if (ModalDialogs [ModalDialogs.Count - 1] != null) {
 								sender.StartCoroutine (ShowDialogWithBlack (ModalDialogs [ModalDialogs.Count - 1], 0.3f));
 						} else {
-								// A destroyed top entry is dropped, but the entry under it is not
-								// shown in this call.
+								// A destroyed top entry is dropped, and the entry under it is shown.
 								ModalDialogs.RemoveAt (ModalDialogs.Count - 1);
+								if (ModalDialogs.Count > 0 && ModalDialogs [ModalDialogs.Count - 1] != null)
+										sender.StartCoroutine (ShowDialogWithBlack (ModalDialogs [ModalDialogs.Count - 1], 0.3f));
 						}
 				}
 				Transform blackObject = dialog.transform.Find ("Black");

@@ -21,6 +21,7 @@ public class formHelp : MonoBehaviour {
 
 	public void Show(string _text)
 	{
+		labelHelp.text = _text;
 		Utils.ShowDialog(gameObject,0.0f);
 	}
 
