@@ -1019,11 +1019,11 @@ public class Board : MonoBehaviour
 
                     //right
 
-                    if (TemAlgoLivraParaMover(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 1, tk.Anexasdoem.Linha)))
+                    if (TemAlgoLivraParaMover(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 1, tk.AnexadoEm.Linha)))
                     {
                         // After tk moves right, it would sit at column + 1, next to the tokens at
                         // + 2 and + 3.
-                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 2, tk.Anexasdoem.Linha), BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 3, tk.Anexasdoem.Linha)))
+                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 2, tk.AnexadoEm.Linha), BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 3, tk.AnexadoEm.Linha)))
                         {
                             if (!OnlyCheck) LevelInterface.instance.HintArrow.Show(HintArrowDirection.Right, tk.transform.position);
                             return true;
@@ -1031,7 +1031,7 @@ public class Board : MonoBehaviour
 
                         // This checks a vertical line at the new column: the two tokens below the
                         // destination.
-                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 1, tk.Anexasdoem.Linha + 1), BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 1, tk.Anexasdoem.Linha + 2)))
+                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 1, tk.AnexadoEm.Linha + 1), BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 1, tk.AnexadoEm.Linha + 2)))
                         {
                             if (!OnlyCheck) LevelInterface.instance.HintArrow.Show(HintArrowDirection.Right, tk.transform.position);
                             return true;
@@ -1039,7 +1039,7 @@ public class Board : MonoBehaviour
 
                         // This checks a vertical line with tk in the middle, between the tokens
                         // above and below the destination.
-                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 1, tk.Anexasdoem.Linha - 1), BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 1, tk.Anexasdoem.Linha + 1)))
+                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 1, tk.AnexadoEm.Linha - 1), BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 1, tk.AnexadoEm.Linha + 1)))
                         {
                             if (!OnlyCheck) LevelInterface.instance.HintArrow.Show(HintArrowDirection.Right, tk.transform.position);
                             return true;
@@ -1048,21 +1048,21 @@ public class Board : MonoBehaviour
 
                     //left
 
-                    if (TemAlgoLivraParaMover(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 1, tk.Anexasdoem.Linha)))
+                    if (TemAlgoLivraParaMover(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 1, tk.AnexadoEm.Linha)))
                     {
-                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 2, tk.Anexasdoem.Linha), BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 3, tk.Anexasdoem.Linha)))
+                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 2, tk.AnexadoEm.Linha), BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 3, tk.AnexadoEm.Linha)))
                         {
                             if (!OnlyCheck) LevelInterface.instance.HintArrow.Show(HintArrowDirection.Left, tk.transform.position);
                             return true;
                         }
 
-                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 1, tk.Anexasdoem.Linha + 1), BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 1, tk.Anexasdoem.Linha + 2)))
+                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 1, tk.AnexadoEm.Linha + 1), BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 1, tk.AnexadoEm.Linha + 2)))
                         {
                             if (!OnlyCheck) LevelInterface.instance.HintArrow.Show(HintArrowDirection.Left, tk.transform.position);
                             return true;
                         }
 
-                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 1, tk.Anexasdoem.Linha - 1), BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 1, tk.Anexasdoem.Linha + 1)))
+                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 1, tk.AnexadoEm.Linha - 1), BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 1, tk.AnexadoEm.Linha + 1)))
                         {
                             if (!OnlyCheck) LevelInterface.instance.HintArrow.Show(HintArrowDirection.Left, tk.transform.position);
                             return true;
@@ -1071,20 +1071,20 @@ public class Board : MonoBehaviour
 
                     //up
 
-                    if (TemAlgoLivraParaMover(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna, tk.Anexasdoem.Linha - 1)))
+                    if (TemAlgoLivraParaMover(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna, tk.AnexadoEm.Linha - 1)))
                     {
-                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 1, tk.Anexasdoem.Linha - 1), BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 2, tk.Anexasdoem.Linha - 1)))
+                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 1, tk.AnexadoEm.Linha - 1), BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 2, tk.AnexadoEm.Linha - 1)))
                         {
                             if (!OnlyCheck) LevelInterface.instance.HintArrow.Show(HintArrowDirection.Up, tk.transform.position);
                             return true;
                         }
 
-                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 1, tk.Anexasdoem.Linha - 1), BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 1, tk.Anexasdoem.Linha - 1)))
+                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 1, tk.AnexadoEm.Linha - 1), BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 1, tk.AnexadoEm.Linha - 1)))
                         {
                             if (!OnlyCheck) LevelInterface.instance.HintArrow.Show(HintArrowDirection.Up, tk.transform.position);
                             return true;
                         }
-                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 1, tk.Anexasdoem.Linha - 1), BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 2, tk.Anexasdoem.Linha - 1)))
+                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 1, tk.AnexadoEm.Linha - 1), BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 2, tk.AnexadoEm.Linha - 1)))
                         {
                             if (!OnlyCheck) LevelInterface.instance.HintArrow.Show(HintArrowDirection.Up, tk.transform.position);
                             return true;
@@ -1093,21 +1093,21 @@ public class Board : MonoBehaviour
 
                     //down
 
-                    if (TemAlgoLivraParaMover(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna, tk.Anexasdoem.Linha + 1)))
+                    if (TemAlgoLivraParaMover(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna, tk.AnexadoEm.Linha + 1)))
                     {
-                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 1, tk.Anexasdoem.Linha + 1), BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 2, tk.Anexasdoem.Linha + 1)))
+                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 1, tk.AnexadoEm.Linha + 1), BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 2, tk.AnexadoEm.Linha + 1)))
                         {
                             if (!OnlyCheck) LevelInterface.instance.HintArrow.Show(HintArrowDirection.Down, tk.transform.position);
                             return true;
                         }
 
-                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 1, tk.Anexasdoem.Linha + 1), BoardTokenInColunaLinha(tk.Anexasdoem.Coluna + 1, tk.Anexasdoem.Linha + 1)))
+                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 1, tk.AnexadoEm.Linha + 1), BoardTokenInColunaLinha(tk.AnexadoEm.Coluna + 1, tk.AnexadoEm.Linha + 1)))
                         {
                             if (!OnlyCheck) LevelInterface.instance.HintArrow.Show(HintArrowDirection.Down, tk.transform.position);
                             return true;
                         }
 
-                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 1, tk.Anexasdoem.Linha + 1), BoardTokenInColunaLinha(tk.Anexasdoem.Coluna - 2, tk.Anexasdoem.Linha + 1)))
+                        if (tk.CombinaCom(BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 1, tk.AnexadoEm.Linha + 1), BoardTokenInColunaLinha(tk.AnexadoEm.Coluna - 2, tk.AnexadoEm.Linha + 1)))
                         {
                             if (!OnlyCheck) LevelInterface.instance.HintArrow.Show(HintArrowDirection.Down, tk.transform.position);
                             return true;
@@ -1133,7 +1133,7 @@ public class Board : MonoBehaviour
                         {
                             foreach (Token t in TokensSelecionados)
                             {
-                                t.Anexasdoem.GlowAndTreme();
+                                t.AnexadoEm.GlowAndTreme();
                             }
                         }
 

@@ -35,10 +35,10 @@ public class HammerUse : MonoBehaviour
     /// </summary>
     void Mata()
     {
-        if (!_token.Anexasdoem.QuebraSeTiverAlgo() && !_token.CheckPreso())
+        if (!_token.AnexadoEm.QuebraSeTiverAlgo() && !_token.CheckPreso())
         {
-            if (_token.Anexasdoem.TokenSpecial > 0)
-                _token.Anexasdoem.KillSpecialToken();
+            if (_token.AnexadoEm.TokenSpecial > 0)
+                _token.AnexadoEm.KillSpecialToken();
             _token.Mata(1f);
         }
 

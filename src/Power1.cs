@@ -23,7 +23,7 @@ public class Power1 : MonoBehaviour
     public void UsePower(Vector3 position)
     {
         SoundManager.PlaySFX("sfx_gopher", false, 0.2f);
-        int _tokenLinha = Board.board.TokenEmFoco.Anexasdoem.Linha;
+        int _tokenLinha = Board.board.TokenEmFoco.AnexadoEm.Linha;
         int _tokenColuna = 0;
 
         // Starts from the first visible tab in that row.
@@ -48,14 +48,14 @@ public class Power1 : MonoBehaviour
         Token _token = other.GetComponent<Token>();
 
         // UltimoTab keeps one tab from being hit twice while its token stays inside the trigger.
-        if (_token && _token.Anexasdoem != UltimoTab)
+        if (_token && _token.AnexadoEm != UltimoTab)
         {
-            UltimoTab = _token.Anexasdoem;
+            UltimoTab = _token.AnexadoEm;
 
-            if (!_token.Anexasdoem.QuebraSeTiverAlgo() && !_token.CheckPreso())
+            if (!_token.AnexadoEm.QuebraSeTiverAlgo() && !_token.CheckPreso())
             {
-                if (_token.Anexasdoem.TokenSpecial > 0)
-                    _token.Anexasdoem.KillSpecialToken();
+                if (_token.AnexadoEm.TokenSpecial > 0)
+                    _token.AnexadoEm.KillSpecialToken();
 
                 _token.Mata(1f);
             }

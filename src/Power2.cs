@@ -33,10 +33,10 @@ public class Power2 : MonoBehaviour
                 // the strike.
                 this.Token.Blocked = false;
 
-                if (!this.Token.Anexasdoem.QuebraSeTiverAlgo() && !this.Token.CheckPreso())
+                if (!this.Token.AnexadoEm.QuebraSeTiverAlgo() && !this.Token.CheckPreso())
                 {
-                    if (this.Token.Anexasdoem.TokenSpecial > 0)
-                        this.Token.Anexasdoem.KillSpecialToken();
+                    if (this.Token.AnexadoEm.TokenSpecial > 0)
+                        this.Token.AnexadoEm.KillSpecialToken();
 
                     this.Token.Mata(1f);
                 }

@@ -29,7 +29,7 @@ public class Power3 : MonoBehaviour
         for (int _t = Token.TokenList.Count - 1; _t >= 0; _t--)
         {
             Token _token = Token.TokenList[_t];
-            if (_token.Anexasdoem.Coluna == Board.board.TokenEmFoco.Anexasdoem.Coluna)
+            if (_token.AnexadoEm.Coluna == Board.board.TokenEmFoco.AnexadoEm.Coluna)
             {
                 Token.TokenList.Remove(_token);
                 TokensToKill.Add(_token);
@@ -48,10 +48,10 @@ public class Power3 : MonoBehaviour
     {
         foreach (Token _token in TokensToKill)
         {
-            if (!_token.Anexasdoem.QuebraSeTiverAlgo() && !_token.CheckPreso())
+            if (!_token.AnexadoEm.QuebraSeTiverAlgo() && !_token.CheckPreso())
             {
-                if (_token.Anexasdoem.TokenSpecial > 0)
-                    _token.Anexasdoem.KillSpecialToken();
+                if (_token.AnexadoEm.TokenSpecial > 0)
+                    _token.AnexadoEm.KillSpecialToken();
 
                 _token.Mata(1f);
             }

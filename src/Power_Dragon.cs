@@ -38,7 +38,7 @@ public class Power_Dragon : MonoBehaviour {
 		{
 			// The token is killed only if nothing attached to it breaks first and the token isn't
 			// held.
-			if(Tab.Token != null && !Tab.Token.Anexasdoem.QuebraSeTiverAlgo())
+			if(Tab.Token != null && !Tab.Token.AnexadoEm.QuebraSeTiverAlgo())
 			{
 			    if(!Tab.Token.CheckPreso()) {
 			        Tab.Token.Mata(1);

@@ -9,7 +9,7 @@ public class Token : MonoBehaviour
 
     public TokenInfo Info = new TokenInfo();
     public string spriteId = string.Empty;
-    public BoardTab Anexasdoem;
+    public BoardTab AnexadoEm;
     public string PresoPattern = string.Empty;
     public bool Blocked;
     public bool Morrendo;
@@ -48,13 +48,13 @@ public class Token : MonoBehaviour
     {
         LeanTween.cancel(gameObject);
         TokenList.Remove(this);
-        if (Anexasdoem != null && Anexasdoem.Token == this) Anexasdoem.Token = null;
+        if (AnexadoEm != null && AnexadoEm.Token == this) AnexadoEm.Token = null;
         if (Board.board != null && Board.board.TokenEmFoco == this) Board.board.TokenEmFoco = null;
     }
 
     public void Anexa(BoardTab _tab)
     {
-        Anexasdoem = _tab;
+        AnexadoEm = _tab;
         _tab.Token = this;
     }
 
@@ -126,28 +126,28 @@ public class Token : MonoBehaviour
 
     public Vector3 PosicaoAnexado()
     {
-        return Anexasdoem.transform.localPosition + new Vector3(0, 0, -1);
+        return AnexadoEm.transform.localPosition + new Vector3(0, 0, -1);
     }
 
     public bool NaPosicaoAnexado()
     {
-        return Anexasdoem != null && (transform.localPosition - PosicaoAnexado()).sqrMagnitude < 0.01f;
+        return AnexadoEm != null && (transform.localPosition - PosicaoAnexado()).sqrMagnitude < 0.01f;
     }
 
     public bool PodeCair()
     {
-        return !Morrendo && !Blocked && Info.PodeCair && PresoPattern == string.Empty && TrocaVolta == null && Anexasdoem != null && Anexasdoem.FallBlockedTickCount <= 0;
+        return !Morrendo && !Blocked && Info.PodeCair && PresoPattern == string.Empty && TrocaVolta == null && AnexadoEm != null && AnexadoEm.FallBlockedTickCount <= 0;
     }
 
     public bool PodeFocar(bool _verificaBoard)
     {
-        return Anexasdoem != null && !Morrendo && !Blocked && Info.PodeCair && PresoPattern == string.Empty && TrocaVolta == null && NaPosicaoAnexado()
+        return AnexadoEm != null && !Morrendo && !Blocked && Info.PodeCair && PresoPattern == string.Empty && TrocaVolta == null && NaPosicaoAnexado()
             && (!_verificaBoard || (Board.board.PodeFocar() && Board.board.Rotating == RotatingStatus.NoRotate));
     }
 
     public void Derruba(int _coluna, int _linha)
     {
-        if (Anexasdoem != null && Anexasdoem.Token == this) Anexasdoem.Token = null;
+        if (AnexadoEm != null && AnexadoEm.Token == this) AnexadoEm.Token = null;
         Anexa(Board.board.Tabs[_coluna, _linha]);
     }
 
@@ -158,8 +158,8 @@ public class Token : MonoBehaviour
 
     void TrocaTabs(Token _outro)
     {
-        BoardTab meu = Anexasdoem;
-        Anexa(_outro.Anexasdoem);
+        BoardTab meu = AnexadoEm;
+        Anexa(_outro.AnexadoEm);
         _outro.Anexa(meu);
     }
 
@@ -175,7 +175,7 @@ public class Token : MonoBehaviour
 
     void Update()
     {
-        if (Anexasdoem == null) return;
+        if (AnexadoEm == null) return;
 
         if (Morrendo)
         {
@@ -259,7 +259,7 @@ public class Token : MonoBehaviour
 
     bool Vizinho(Token _outro)
     {
-        return Anexasdoem != null && _outro.Anexasdoem != null && Mathf.Abs(Anexasdoem.Coluna - _outro.Anexasdoem.Coluna) + Mathf.Abs(Anexasdoem.Linha - _outro.Anexasdoem.Linha) == 1;
+        return AnexadoEm != null && _outro.AnexadoEm != null && Mathf.Abs(AnexadoEm.Coluna - _outro.AnexadoEm.Coluna) + Mathf.Abs(AnexadoEm.Linha - _outro.AnexadoEm.Linha) == 1;
     }
 
     void TentaTroca(Token _outro)
@@ -322,7 +322,7 @@ public class Token : MonoBehaviour
 
         for (int d = 0; d < 4; d++)
         {
-            Token t = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna + (d == 0 ? 1 : d == 1 ? -1 : 0), Anexasdoem.Linha + (d == 2 ? 1 : d == 3 ? -1 : 0));
+            Token t = Board.board.BoardTokenInColunaLinha(AnexadoEm.Coluna + (d == 0 ? 1 : d == 1 ? -1 : 0), AnexadoEm.Linha + (d == 2 ? 1 : d == 3 ? -1 : 0));
             if (t != null && t.spriteId == spriteId) t.SelecionaVizinhos();
         }
     }
@@ -331,19 +331,19 @@ public class Token : MonoBehaviour
 
     bool CombinaComUm(Token _outro, bool _parado)
     {
-        return _outro != null && _outro != this && _outro.Combinavel() && _outro.spriteId == spriteId && _outro.Anexasdoem.KeyIndex == Anexasdoem.KeyIndex && (!_parado || _outro.Parado());
+        return _outro != null && _outro != this && _outro.Combinavel() && _outro.spriteId == spriteId && _outro.AnexadoEm.KeyIndex == AnexadoEm.KeyIndex && (!_parado || _outro.Parado());
     }
 
     public bool CombinaCom(Token _a, Token _b)
     {
-        return Combinavel() && CombinaComUm(_a, false) && CombinaComUm(_b, false) && _a != _b && _a.Anexasdoem.KeyIndex == _b.Anexasdoem.KeyIndex;
+        return Combinavel() && CombinaComUm(_a, false) && CombinaComUm(_b, false) && _a != _b && _a.AnexadoEm.KeyIndex == _b.AnexadoEm.KeyIndex;
     }
 
     int ContaLinha(int _dc, int _dl, bool _parado)
     {
         int n = 0;
-        int c = Anexasdoem.Coluna + _dc;
-        int l = Anexasdoem.Linha + _dl;
+        int c = AnexadoEm.Coluna + _dc;
+        int l = AnexadoEm.Linha + _dl;
 
         while (CombinaComUm(Board.board.BoardTokenInColunaLinha(c, l), _parado))
         {
@@ -368,8 +368,8 @@ public class Token : MonoBehaviour
 
     void AdicionaLinha(List<Token> _grupo, int _dc, int _dl)
     {
-        int c = Anexasdoem.Coluna + _dc;
-        int l = Anexasdoem.Linha + _dl;
+        int c = AnexadoEm.Coluna + _dc;
+        int l = AnexadoEm.Linha + _dl;
         Token t;
 
         while (CombinaComUm(t = Board.board.BoardTokenInColunaLinha(c, l), true))
@@ -425,7 +425,7 @@ public class Token : MonoBehaviour
         {
             for (int d = 0; d < 4; d++)
             {
-                Token v = b.BoardTokenInColunaLinha(t.Anexasdoem.Coluna + (d == 0 ? 1 : d == 1 ? -1 : 0), t.Anexasdoem.Linha + (d == 2 ? 1 : d == 3 ? -1 : 0));
+                Token v = b.BoardTokenInColunaLinha(t.AnexadoEm.Coluna + (d == 0 ? 1 : d == 1 ? -1 : 0), t.AnexadoEm.Linha + (d == 2 ? 1 : d == 3 ? -1 : 0));
                 if (v != null && !v.EhToken() && !vizinhos.Contains(v)) vizinhos.Add(v);
             }
         }
@@ -451,7 +451,7 @@ public class Token : MonoBehaviour
     public void Atinge()
     {
         if (Morrendo) return;
-        if (Anexasdoem.QuebraSeTiverAlgo() || CheckPreso())
+        if (AnexadoEm.QuebraSeTiverAlgo() || CheckPreso())
         {
             TempoParado = -0.5f;
             return;
@@ -471,9 +471,9 @@ public class Token : MonoBehaviour
 
     public void Mata(float _tempo)
     {
-        if (Morrendo || Anexasdoem == null) return;
+        if (Morrendo || AnexadoEm == null) return;
         Morrendo = true;
-        Anexasdoem.KillSpecialToken();
+        AnexadoEm.KillSpecialToken();
         MorrendoTempo = MorrendoTickCount = 0.3f * Mathf.Max(_tempo, 0.1f);
 
         Board b = Board.board;
@@ -487,7 +487,7 @@ public class Token : MonoBehaviour
         if (barra != null)
             PoolManager.Pools["BoardItems"].Spawn("PowerUpSprite", transform.position, Quaternion.identity).GetComponent<PowerUpSprite>().SetDestino(barra, spriteId);
 
-        int c = Anexasdoem.Coluna, l = Anexasdoem.Linha;
+        int c = AnexadoEm.Coluna, l = AnexadoEm.Linha;
 
         if (Info.TipoToken == TipoToken.Joker)
         {
@@ -511,7 +511,7 @@ public class Token : MonoBehaviour
                 for (int dl = -2; dl <= 2; dl++)
                 {
                     BoardTab tab = b.BoardTabinColunaLinha(c + dc, l + dl, true);
-                    if (tab == null || tab == Anexasdoem || !tab.TemAlgo()) continue;
+                    if (tab == null || tab == AnexadoEm || !tab.TemAlgo()) continue;
                     PoolManager.Pools["BoardItems"].Spawn("Power_Dragon", transform.position, Quaternion.identity).GetComponent<Power_Dragon>()
                         .SetToken(transform.position, tab, false, 0.3f + 0.1f * Mathf.Max(Mathf.Abs(dc), Mathf.Abs(dl)));
                 }
