@@ -26,7 +26,7 @@ public class Board : MonoBehaviour
     public string _Background;
     [SerializeField] private MatchMode _matchMode;
     private Token _tokenSelecionado;
-    public Transform cachedTrasnform;
+    public Transform cachedTransform;
     public Vector3 desiredRotation;
     public float AparecendoSpeed = 8f;
     public RotatingStatus Rotating = RotatingStatus.NoRotate;
@@ -81,7 +81,7 @@ public class Board : MonoBehaviour
         Info.AvailableTokens = new List<string>();
         Statistics = new BoardStatistics();
         Rotating = RotatingStatus.NoRotate;
-        cachedTrasnform = transform;
+        cachedTransform = transform;
     }
 
     private void Start()

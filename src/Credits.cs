@@ -31,7 +31,7 @@ public class Credits : MonoBehaviour
             // Checking LoadingNow prevents a second load request while one is running.
             if (!Loading.instance.LoadingNow)
             {
-                Loading.instance.LoadLevel(Loading.LasttLevelLoaded, LoadingStyle.ScreenLoading);
+                Loading.instance.LoadLevel(Loading.LastLevelLoaded, LoadingStyle.ScreenLoading);
             }
         }
         if (TickCount > CreditsTime)
@@ -42,7 +42,7 @@ public class Credits : MonoBehaviour
                 Pause += Time.deltaTime;
                 if (Pause > 2)
                 {                    
-                    Loading.instance.LoadLevel(Loading.LasttLevelLoaded, LoadingStyle.ScreenLoading);
+                    Loading.instance.LoadLevel(Loading.LastLevelLoaded, LoadingStyle.ScreenLoading);
                 }
             }
         }

@@ -11,7 +11,7 @@ using MediaKit;
 public class Loading : MonoBehaviour
 {
     public static string LevelToLoad = string.Empty;
-    public static string LasttLevelLoaded = "mainmenu";
+    public static string LastLevelLoaded = "mainmenu";
     public static Loading instance;
     public GameObject Background;
     public GameObject Black;
@@ -52,7 +52,7 @@ public class Loading : MonoBehaviour
         Main.main.SetBlockedUITickCount(100);
         // Open dialogs belong to the scene being left, so the modal stack is emptied.
         Utils.ModalDialogs.Clear();
-        LasttLevelLoaded = Application.loadedLevelName;
+        LastLevelLoaded = Application.loadedLevelName;
         LevelToLoad = _name;
         gameObject.SetActive(true);
         Black.SetActive(true);

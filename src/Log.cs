@@ -13,7 +13,7 @@ public class Log : MonoBehaviour {
         // The last Log to start becomes the shared instance, and the start-of-game record is sent
         // at once, so the active player must already be loaded.
         instance = this;
-        LogStarGame();
+        LogStartGame();
     }
 
     /// <summary>
@@ -60,9 +60,9 @@ public class Log : MonoBehaviour {
         StartCoroutine(PostBuyItem(_name));
     }
 
-    public void LogStarGame()
+    public void LogStartGame()
     {
-        StartCoroutine(PostStarGame());
+        StartCoroutine(PostStartGame());
     }
 
     /// <summary>
@@ -91,7 +91,7 @@ public class Log : MonoBehaviour {
     /// <summary>
     /// Same record as a purchase, with the fixed message StartGame.
     /// </summary>
-    public IEnumerator PostStarGame()
+    public IEnumerator PostStartGame()
     {
         string post_url = addGameLogURL +
             "GameTime=" + (int)Main.main.player.GameTime +

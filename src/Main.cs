@@ -52,8 +52,8 @@ public class Main : MonoBehaviour {
             DontDestroyOnLoad(gameObject);
 
             // Sound Manager
-            GameObject gameObji = ( GameObject ) Instantiate ( Resources.Load("prefab_soundmanager") );
-            gameObji.transform.parent = transform;
+            GameObject soundManager = ( GameObject ) Instantiate ( Resources.Load("prefab_soundmanager") );
+            soundManager.transform.parent = transform;
 
             // Load main loading screen
             if ( Application.loadedLevelName == "loading" )
@@ -219,7 +219,7 @@ public class Main : MonoBehaviour {
             NeedChangeResolution = false;
             // The resolution is changed one frame after the request, so several calls in a single
             // frame lead to only one change.
-            ChangeGameRosolution();
+            ChangeGameResolution();
         }
 
         if ( Main.main.player != null )
@@ -229,9 +229,9 @@ public class Main : MonoBehaviour {
     }
 
     /// <summary>
-    /// Changes the game resoluton based on the fullscreen option
+    /// Changes the game resolution based on the fullscreen option
     /// </summary>
-    private void ChangeGameRosolution()
+    private void ChangeGameResolution()
     {
         if ( ! Main.main.SaveData.FullScreen )
         {
@@ -300,11 +300,11 @@ public class Main : MonoBehaviour {
     public IEnumerator ChangeResolutionMac( bool _fullscreen )
     {
         yield return new WaitForSeconds(0.2f);
-        ChangeGameRosolution();
+        ChangeGameResolution();
         yield return new WaitForSeconds(0.5f);
-        ChangeGameRosolution();
+        ChangeGameResolution();
         yield return new WaitForSeconds(1f);
-        ChangeGameRosolution();
+        ChangeGameResolution();
 
         // Sometimes mac loses our fullscreen state and does not apply the resolution, try resetting it here
         if ( !SaveData.FullScreen )

@@ -63,9 +63,9 @@ public static class Utils
 						}
 				}
 				dialog.SetActive (true);
-				UISaveOriginalPosition orinalpos = dialog.GetComponent<UISaveOriginalPosition> ();
-				if (orinalpos != null) {
-						orinalpos.BackToOriginalPosition ();
+				UISaveOriginalPosition originalPosition = dialog.GetComponent<UISaveOriginalPosition> ();
+				if (originalPosition != null) {
+						originalPosition.BackToOriginalPosition ();
 				}
 				// Resetting to the saved position first keeps repeated shows from drifting; the
 				// dialog then starts 1000 units below and slides up.
