@@ -871,11 +871,11 @@ public class Board : MonoBehaviour
         }
 
         //VerificaCaidas
-        bool SpawOuCaiu = true;
+        bool SpawnOuCaiu = true;
 
-        while (SpawOuCaiu)
+        while (SpawnOuCaiu)
         {
-            SpawOuCaiu = false;
+            SpawnOuCaiu = false;
 
             // Rows stop at TotalLinhas - 2, so l + 1 is always a valid row.
             for (l = 0; l < Info.TotalLinhas - 2; l++)
@@ -892,7 +892,7 @@ public class Board : MonoBehaviour
                             if (!Tabs[c, l].Token || Tabs[c, l].Token.NaPosicaoAnexado())
                             {
                                 DerrubaObjeto(Tabs[c, l].Token, c - 1, l + 1);
-                                SpawOuCaiu = true;
+                                SpawnOuCaiu = true;
                                 // After a move, the column scan for this row stops. The outer
                                 // while then starts another pass.
                                 break;
@@ -904,7 +904,7 @@ public class Board : MonoBehaviour
                             if (!Tabs[c, l].Token || Tabs[c, l].Token.NaPosicaoAnexado())
                             {
                                 DerrubaObjeto(Tabs[c, l].Token, c + 1, l + 1);
-                                SpawOuCaiu = true;
+                                SpawnOuCaiu = true;
                                 break;
                             }
                         }
@@ -915,7 +915,7 @@ public class Board : MonoBehaviour
                             if (Tabs[c, ld].PodeCairAqui())
                             {
                                 DerrubaObjeto(Tabs[c, l].Token, c, l + 1);
-                                SpawOuCaiu = true;
+                                SpawnOuCaiu = true;
                                 break;
                             }
 

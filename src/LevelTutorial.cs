@@ -10,9 +10,9 @@ public class LevelTutorial : MonoBehaviour
     public static LevelTutorial instance;
     public static List<TutoritalItem> Items = new List<TutoritalItem>();
     public TutoritalItem ArrowTutorial;
-    public bool BombSpawnned;
-    public bool SuperBombSpawnned;
-    public bool JokerSpawnned;
+    public bool BombSpawned;
+    public bool SuperBombSpawned;
+    public bool JokerSpawned;
     public bool FezMatchPickAxe;
     public float TickCount;
     public tk2dSprite TutorialSprite;
@@ -142,28 +142,28 @@ public class LevelTutorial : MonoBehaviour
                         labelTutorial.text = LocalizationManager.GetTermTranslation("tutorial_shuffle");
                         ShowDialog(formTutorial.gameObject);
                     }         
-                    else if (!Main.main.player.Messages.tutorial_joker && JokerSpawnned)
+                    else if (!Main.main.player.Messages.tutorial_joker && JokerSpawned)
                     {
                         // Spawn flags are cleared when consumed, so a later spawn is needed to
                         // trigger this again.
-                        JokerSpawnned = false;
+                        JokerSpawned = false;
                         Main.main.player.Messages.tutorial_joker = true;
                         labelTutorialImage.text = LocalizationManager.GetTermTranslation("tutorial_joker");
                         ShowDialog(formTutorialImage.gameObject, 0.5f);
                         TutorialSprite.SetSprite("special_joker");
                     }
-                    else if (!Main.main.player.Messages.tutorial_bomb && BombSpawnned)
+                    else if (!Main.main.player.Messages.tutorial_bomb && BombSpawned)
                     {
-                        BombSpawnned = false;
+                        BombSpawned = false;
                         Main.main.player.Messages.tutorial_bomb = true;
                         labelTutorialImage.text = LocalizationManager.GetTermTranslation("tutorial_bomb");
                         ShowDialog(formTutorialImage.gameObject, 0.5f);
                         TutorialSprite.SetSprite("special_bomb");
                         TickCount = 0;
                     }
-                    else if (!Main.main.player.Messages.tutorial_superbomb && SuperBombSpawnned)
+                    else if (!Main.main.player.Messages.tutorial_superbomb && SuperBombSpawned)
                     {
-                        SuperBombSpawnned = false;
+                        SuperBombSpawned = false;
                         Main.main.player.Messages.tutorial_superbomb = true;
                         labelTutorialImage.text = LocalizationManager.GetTermTranslation("tutorial_superbomb");
                         ShowDialog(formTutorialImage.gameObject, 0.5f);

@@ -9,7 +9,7 @@ public class PowerBar : MonoBehaviour
     /// </summary>
     public static PowerBar PoderAtivo;
 
-    public bool Draging;
+    public bool Dragging;
     public tk2dClippedSprite FillBar;
 
     public GameObject FillGlow;
@@ -30,7 +30,7 @@ public class PowerBar : MonoBehaviour
 
     private void Update()
     {
-        if (Draging)
+        if (Dragging)
         {
             Vector3 pos = LevelInterface.instance.CameraInterface.camera.ScreenToWorldPoint(Input.mousePosition);
             PowerSprite.transform.position = new Vector3(pos.x, pos.y, PowerSprite.transform.position.z);
@@ -43,7 +43,7 @@ public class PowerBar : MonoBehaviour
         // reaches its unlock count, so a non-charged power can't be dragged.
         if (PowerSprite.SortingOrder == 1)
         {
-            Draging = true;
+            Dragging = true;
             PoderAtivo = this;
         }
     }
@@ -66,7 +66,7 @@ public class PowerBar : MonoBehaviour
                     Board.board.Statistics.Power1++;
                 }
                 PowerSprite.transform.position = OriginalPosition;
-                Draging = false;
+                Dragging = false;
                 PoderAtivo = null;
             }
 
@@ -100,7 +100,7 @@ public class PowerBar : MonoBehaviour
                     SoundManager.PlaySFX("sfx_bird", false, 0.3f);
                 }
                 PowerSprite.transform.position = OriginalPosition;
-                Draging = false;
+                Dragging = false;
                 PoderAtivo = null;
             }
 
@@ -115,7 +115,7 @@ public class PowerBar : MonoBehaviour
                     powerObject.GetComponent<Power3>().UsePower(PowerSprite.transform.position);
                 }
                 PowerSprite.transform.position = OriginalPosition;
-                Draging = false;
+                Dragging = false;
                 PoderAtivo = null;
             }
 
@@ -130,7 +130,7 @@ public class PowerBar : MonoBehaviour
                     powerObject.GetComponent<HammerUse>().UsePower(PowerSprite.transform.position, Board.board.TokenEmFoco);
                 }
                 PowerSprite.transform.position = OriginalPosition;
-                Draging = false;
+                Dragging = false;
                 PoderAtivo = null;
             }
         }
@@ -177,10 +177,10 @@ public class PowerBar : MonoBehaviour
                 LeanTween.cancel(InfoBar.gameObject);
 
         LeanTween.rotateY(InfoBar.gameObject, -90, delay == 0 ? 0.1f : 0.5f).setEase(LeanTweenType.easeInBack).setDelay(delay).
-            setOnComplete(SetAtiveFalse);
+            setOnComplete(SetActiveFalse);
     }
 
-    private void SetAtiveFalse()
+    private void SetActiveFalse()
     {
         InfoBar.gameObject.SetActive(false);
     }
@@ -205,7 +205,7 @@ public class PowerBar : MonoBehaviour
                     labelQtde.SetText("{0}", Main.main.player.Powers.Power1ToUnlock - Main.main.player.Powers.Power1);
                     // While the power is uncharged, any drag in progress is cancelled and the icon
                     // is put back in place.
-                    Draging = false;
+                    Dragging = false;
                     PowerSprite.transform.position = OriginalPosition;
                 }
                 else
@@ -222,7 +222,7 @@ public class PowerBar : MonoBehaviour
                 {
                     labelQtde.renderer.enabled = true;
                     labelQtde.SetText("{0}", Main.main.player.Powers.Power2ToUnlock - Main.main.player.Powers.Power2);
-                    Draging = false;
+                    Dragging = false;
                     PowerSprite.transform.position = OriginalPosition;
                 }
                 else
@@ -238,7 +238,7 @@ public class PowerBar : MonoBehaviour
                 {
                     labelQtde.renderer.enabled = true;
                     labelQtde.SetText("{0}", Main.main.player.Powers.Power3ToUnlock - Main.main.player.Powers.Power3);
-                    Draging = false;
+                    Dragging = false;
                     PowerSprite.transform.position = OriginalPosition;
                 }
                 else
@@ -253,7 +253,7 @@ public class PowerBar : MonoBehaviour
                 {
                     labelQtde.renderer.enabled = true;
                     labelQtde.SetText("{0}", Main.main.player.Powers.Power4ToUnlock - Main.main.player.Powers.Power4);
-                    Draging = false;
+                    Dragging = false;
                     PowerSprite.transform.position = OriginalPosition;
                 }
                 else

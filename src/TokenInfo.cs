@@ -26,7 +26,7 @@ public class TokenInfo
                 //QDO OS TADO CHO FIRST TIME USER EXPERIENCE, EXPLICA BOMBA
                 if (LevelTutorial.instance)
                 {
-                    LevelTutorial.instance.BombSpawnned = true;
+                    LevelTutorial.instance.BombSpawned = true;
                 }
                 break;
             case TipoToken.SuperBomb:
@@ -34,7 +34,7 @@ public class TokenInfo
                 TokenSprite = "superbomb";
                 if (LevelTutorial.instance)
                 {
-                    LevelTutorial.instance.SuperBombSpawnned = true;
+                    LevelTutorial.instance.SuperBombSpawned = true;
                 }
                 break;
             case TipoToken.Joker:
@@ -43,7 +43,7 @@ public class TokenInfo
                 //QDO OS TADO CHO FIRST TIME USER EXPERIENCE, EXPLICA CORINGA
                 if (LevelTutorial.instance)
                 {
-                    LevelTutorial.instance.JokerSpawnned = true;
+                    LevelTutorial.instance.JokerSpawned = true;
                 }
                 break;
             case TipoToken.Butterfly:
