@@ -394,9 +394,9 @@ public class Board : MonoBehaviour
             {
                 // The Unity bool conversion skips tabs and tokens that are missing or destroyed
                 // before returning them to the pool.
-                if ((bool)tab)
+                if (tab)
                 {
-                    if ((bool)tab.Token)
+                    if (tab.Token)
                     {
                         PoolManager.Pools["BoardItems"].Despawn(tab.Token.transform);
                     }
@@ -413,7 +413,7 @@ public class Board : MonoBehaviour
         {
             for (int row = 0; row < Info.TotalLinhas; row++)
             {
-                BoardTab newTab = ((GameObject)PoolManager.Pools["BoardItems"].Spawn("Tab")).GetComponent<BoardTab>();
+                BoardTab newTab = PoolManager.Pools["BoardItems"].Spawn("Tab").GetComponent<BoardTab>();
                 newTab.transform.parent = transform;
                 newTab.Init(this, col, row);
                 Tabs[col, row] = newTab;

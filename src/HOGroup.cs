@@ -58,9 +58,9 @@ public class HOGroup
 
         // set this group name in the group label in the objective ...
         if (ToFound > 1)
-            Label.label.SetText(PluralTag, (float)ToFound);
+            Label.label.SetText(PluralTag, ToFound);
         else
-            Label.label.SetText(SingularTag, (float)ToFound);
+            Label.label.SetText(SingularTag, ToFound);
 
     }
 

@@ -47,11 +47,11 @@ public class HOItem : MonoBehaviour
             // Random control points give each found item a different curved path through its label
             // position.
             LTSpline newSpline = new LTSpline( new Vector3[]{
-                new Vector3( (float)Random.Range(-500, 500), (float)Random.Range(-350, 350), -10), 
+                new Vector3( Random.Range(-500, 500), Random.Range(-350, 350), -10), 
                 this.gameObject.transform.position,
-                new Vector3( (float)Random.Range(-300, 300), (float)Random.Range(-300, 300), -10), 
+                new Vector3( Random.Range(-300, 300), Random.Range(-300, 300), -10), 
                 new Vector3( posX,this.HOGroup.Label.gameObject.transform.position.y, -10),
-                new Vector3( (float)Random.Range(-500, 500), (float)Random.Range(-350, 350), -10)} 
+                new Vector3( Random.Range(-500, 500), Random.Range(-350, 350), -10)} 
             );
             LeanTween.moveSpline(this.gameObject, newSpline.pts, 3).setDelay(1).setOnComplete( GlowLabel);
             // The 4.1 s delay lets the 1 s wait and the 3 s spline finish before the item shrinks

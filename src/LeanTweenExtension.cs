@@ -41,7 +41,7 @@ public static class LeanTweenExtension
 				}
 				switch (ltdescr.type) {
 				case TweenAction.ALPHA:
-						ltdescr.setFrom (new Vector3 ((float)sprite.color.a, 0, 0));
+						ltdescr.setFrom (new Vector3 (sprite.color.a, 0, 0));
 						ltdescr.setOnUpdate ((float alpha, object tk2dspr) => {
 								Color c = ((TMPro.TextMeshPro)tk2dspr).color;
 								c.a = alpha;

@@ -31,19 +31,19 @@ public class PowerBarFill : MonoBehaviour
         switch (Power)
         {
             case 1:
-                _fill = (float)Main.main.player.Powers.Power1 / (float)Main.main.player.Powers.Power1ToUnlock;
+                _fill = (float)Main.main.player.Powers.Power1 / Main.main.player.Powers.Power1ToUnlock;
                 _qtde = Main.main.player.Powers.Power1ToUnlock - Main.main.player.Powers.Power1;
                 break;
             case 2:
-                _fill = (float)Main.main.player.Powers.Power2 / (float)Main.main.player.Powers.Power2ToUnlock;
+                _fill = (float)Main.main.player.Powers.Power2 / Main.main.player.Powers.Power2ToUnlock;
                 _qtde = Main.main.player.Powers.Power2ToUnlock - Main.main.player.Powers.Power2;
                 break;
             case 3:
-                _fill = (float)Main.main.player.Powers.Power3 / (float)Main.main.player.Powers.Power3ToUnlock;
+                _fill = (float)Main.main.player.Powers.Power3 / Main.main.player.Powers.Power3ToUnlock;
                 _qtde = Main.main.player.Powers.Power3ToUnlock - Main.main.player.Powers.Power3;
                 break;
             case 4:
-                _fill = (float)Main.main.player.Powers.Power4 / (float)Main.main.player.Powers.Power4ToUnlock;
+                _fill = (float)Main.main.player.Powers.Power4 / Main.main.player.Powers.Power4ToUnlock;
                 _qtde = Main.main.player.Powers.Power4ToUnlock - Main.main.player.Powers.Power4;
                 break;
         }
@@ -119,16 +119,16 @@ public class PowerBarFill : MonoBehaviour
             {
                 case 1:
                     // The int cast truncates. For example, from 20 to 60 at _lerp 0.5 gives 40.
-                    Main.main.player.Powers.Power1 = (int)Mathf.Lerp((float)_initial, Main.main.player.Powers.Power1ToUnlock, _lerp);
+                    Main.main.player.Powers.Power1 = (int)Mathf.Lerp(_initial, Main.main.player.Powers.Power1ToUnlock, _lerp);
                     break;
                 case 2:
-                    Main.main.player.Powers.Power2 = (int)Mathf.Lerp((float)_initial, Main.main.player.Powers.Power2ToUnlock, _lerp);
+                    Main.main.player.Powers.Power2 = (int)Mathf.Lerp(_initial, Main.main.player.Powers.Power2ToUnlock, _lerp);
                     break;
                 case 3:
-                    Main.main.player.Powers.Power3 = (int)Mathf.Lerp((float)_initial, Main.main.player.Powers.Power3ToUnlock, _lerp);
+                    Main.main.player.Powers.Power3 = (int)Mathf.Lerp(_initial, Main.main.player.Powers.Power3ToUnlock, _lerp);
                     break;
                 case 4:
-                    Main.main.player.Powers.Power4 = (int)Mathf.Lerp((float)_initial, Main.main.player.Powers.Power4ToUnlock, _lerp);
+                    Main.main.player.Powers.Power4 = (int)Mathf.Lerp(_initial, Main.main.player.Powers.Power4ToUnlock, _lerp);
                     break;
             }
             UpdatePowerUp();
