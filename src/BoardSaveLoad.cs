@@ -82,9 +82,7 @@ public class BoardSaveLoad
 
         if (_jsonBytes != null)
         {
-            string _text = string.Empty;
-
-            _text = Encoding.UTF8.GetString(_jsonBytes, 0, _jsonBytes.Length);
+            string _text = Encoding.UTF8.GetString(_jsonBytes, 0, _jsonBytes.Length);
             var _boardSaveLoad = JsonConvert.DeserializeObject<BoardSaveLoad>(_text);
 
             // Info must be assigned before FinishLoading, which sizes the grid from

@@ -179,9 +179,8 @@ public class Main : MonoBehaviour {
         if(File.Exists(Application.persistentDataPath + "/save.sav"))
         {
             var path = Path.Combine(Application.persistentDataPath, "save.sav");
-            string json = string.Empty;
             var data = File.ReadAllBytes(path);
-            json = Encoding.UTF8.GetString(data, 0, data.Length);
+            string json = Encoding.UTF8.GetString(data, 0, data.Length);
             // Values missing from the file keep their defaults; a broken file is logged, and the
             // settings below are applied to what was read.
             try { JsonConvert.PopulateObject(json, SaveData); }

@@ -91,9 +91,6 @@ public class Queen_Walk : MonoBehaviour
         _anim.Sprite.SortingOrder = (int)LayerOrder;
         if (animator)
         {
-            //get our current state for the animator, on layer 0 (the bottom layer)
-            AnimatorStateInfo stateInfo = animator.GetCurrentAnimatorStateInfo(0);
-
             // The bridge check comes last, so buying it moves the animator to state 2 even if the
             // road is bought too.
             if (Estrada.BoughtItemIndex >= 0)

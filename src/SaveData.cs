@@ -80,17 +80,15 @@ public class SaveData
     /// </summary>
     public bool TemPlayer( string text )
     {
-        bool ret = false;
         foreach ( Player p in playerList )
         {
             if ( p.Name == text )
             {
-                ret = true;
-                break;
+                return true;
             }
         }
 
-        return ret;
+        return false;
     }
 
     /// <summary>

@@ -111,7 +111,6 @@ using PathologicalGames;
 		public void FadeIn() {
             _sprite = gameObject.GetComponent<tk2dSprite>();
             _sprite.color = new Color(_sprite.color.r, _sprite.color.g, _sprite.color.b, 0);
-            _sprite.color = new Color(_sprite.color.r, _sprite.color.g, _sprite.color.b, 0);
 			FadeTickCount = 0f;
 			status = 1;
 			gameObject.SetActive(true);
