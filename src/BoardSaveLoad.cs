@@ -42,7 +42,7 @@ public class BoardSaveLoad
     {
         // Writes into the "levels" folder under persistent data, named by Info.Level, so saving
         // over the same level number replaces the file.
-        string _localPath = Application.persistentDataPath + "/" + "levels/";
+        string _localPath = BoardEditor.LevelsPath;
 
         // Serializes this whole object, so every public field becomes part of the file format;
         // renaming one breaks existing files.
@@ -61,7 +61,7 @@ public class BoardSaveLoad
         string _localPath = string.Empty;
 
         if (Board.board.EditorMode || BoardEditor.Running)
-            _localPath = Application.persistentDataPath + "/" + "levels/" + _level + ".txt";
+            _localPath = BoardEditor.LevelsPath + _level + ".txt";
         else
             _localPath = "Levels/" + _level;
 
