@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The level editor (issue 8): new board, token toggles, objectives, save and load, test play.</summary>
+    /// <summary>The level editor: new board, token toggles, objectives, save and load, test play.</summary>
     public class EditorTests
     {
         static GameRun Editor(int level = 1, string shipped = null)

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The garden, its shop and the intro (issue 6 a-f), from saves made to start mid-game.</summary>
+    /// <summary>The garden, its shop and the intro, from saves made to start mid-game.</summary>
     public class GardenTests
     {
         const string Told = "'Messages':{'IntroGame':true,'garden1':true,'garden2':true,'garden3':true}";

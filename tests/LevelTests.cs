@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Match-3 level play (issue 4 a-g) and the power bars (issue 5 c), from saves that start in the level scene.</summary>
+    /// <summary>Match-3 level play and the power bars, from saves that start in the level scene.</summary>
     public class LevelTests
     {
         // level 1's field (columns and rows 1..7): no line, and no swap makes one

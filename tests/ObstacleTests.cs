@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Obstacles, special tokens and power-ups (issue 5 a-c) on plain boards with the refill off.</summary>
+    /// <summary>Obstacles, special tokens and power-ups on plain boards with the refill off.</summary>
     public class ObstacleTests
     {
         /// <summary>Starts level N with the refill off and the field painted in a pattern with no line (odd rows 1212.., even rows 3434..).</summary>
